@@ -1,0 +1,11 @@
+/*
+ * Chooses whether a game animation plays once or loops briefly.
+ */
+using UnityEngine;
+
+
+public enum GameAnimType
+{
+    PlayOnce,
+    ShortLoop
+}
