@@ -139,6 +139,8 @@ public class Window_Collect : WindowBase
     {
         Btn_UnLockPopOpen();
         SwitchUnLockPop(index);
+        GameDataManager.SaveCollect("IsClickCollect" + index, "1");
+        NewImages[index - 1].InVisiable();
         if (index < 12)
         {
             TurnNumber = 0;

@@ -179,7 +179,7 @@ public class Window_Start : WindowBase
         {
             GameDataManager.SaveSetting("CanUnLockGame" + 6, "1");
         }
-        if (GameDataManager.GetSetttingData("MissionUnLock" + 18))
+        if (GameDataManager.GetSetttingData("MissionUnLock" + 19))
         {
             GameDataManager.SaveSetting("CanUnLockGame" + 7, "1");
         }
@@ -511,7 +511,7 @@ public class Window_Start : WindowBase
         }
         for (int i = 1; i < UnLock.Length + 1; i++)
         {
-            GameDataManager.SaveSetting("GameUnlock" + i, "1");
+            GameDataManager.SaveSetting("HasUnLockGame" + (i - 1), "1");
             UnLock[i - 1].Visiable(true);
             MissionLock[i - 1].InVisiable(false);
             MissionScratch[i - 1].SetActive(false);

@@ -173,8 +173,7 @@ public class Window_Store : WindowBase
                     if (isSucc)
                     {
                         GameDataManager.Gold++;
-                        int temp = GameDataManager.AdCount;
-                        temp += 1;
+                        GameDataManager.AdCount++;
                         WindowManager.Instance.OpenWindow<Window_Bag>(WindowName.Window_Bag).RefreshGoldCount();
                         WindowManager.Instance.OpenWindow<Window_Store>(WindowName.Window_Store).RefreshGoldCount();
                         UIRoot.Instance.RefreshGold();
