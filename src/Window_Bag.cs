@@ -147,6 +147,12 @@ public class Window_Bag : WindowBase
         m_SkipCallBack = null;
     }
 
+    public void Btn_Skip()
+    {
+        SoundManager.Instance.PlayEffect(SoundName.effect_button);
+        WindowManager.Instance.OpenWindow<Window_CW>(WindowName.Window_CW).ShowSkip(m_SkipConsume, m_SkipCallBack);
+    }
+
     public void RefreshGoldCount()
     {
         if (GameDataManager.Gold < 1000)

@@ -13,7 +13,7 @@ public class Window_Pause : WindowBase
 	public override void Open()
 	{
 		base.Open();
-		GameDataManager.GamePause(1, true);
+		GameDataManager.GamePause(0, true);
 		if (!GameDataManager.IsWhiteBag)
 		{
 			AdManager.Instance.HideBannerAd();

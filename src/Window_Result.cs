@@ -331,6 +331,11 @@ public class Window_Result : WindowBase
 	{
 		MissionManager.Instance.ClearAll();
 		WindowManager.Instance.OpenWindow<Window_Result>(WindowName.Window_Result).Success(IsSkip);
+		if (GameDataManager.Medal >= 24 && !GameDataManager.GetSetttingData("PassAllLevel"))
+		{
+			PassAll();
+			return;
+		}
 		if (!GameDataManager.IsWhiteBag)
 		{
 			AdManager.Instance.HideBannerAd();
