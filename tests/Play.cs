@@ -1,0 +1,49 @@
+/* Test helpers: the game started once per process through the player's own scene, each test begun
+   from the start screen with fresh data, the way the game itself does it (BackToStart, deleting data),
+   and the player's command lines run as a player types them. */
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Play
+{
+    static readonly string s_Save = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+    static readonly WindowName[] s_Windows = (WindowName[])Enum.GetValues(typeof(WindowName));
+
+    static Play()
+    {
+        Commands.Listen();
+    }
+
+    // The start screen, with no progress saved.
+    public static void Fresh()
+    {
+        GameScene.Load(s_Save);
+        GameManager.Instance.BackToStart();
+        foreach (WindowName name in s_Windows)
+            if (name != WindowName.Window_Start)
+                WindowManager.Instance.CloseWindow(name);
+        WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start).Btn_DeleteData();
+        GameManager.Instance.BackToStart();
+        GameDataManager.GamePause(1, true);
+        Host.Frame();
+    }
+
+    // Runs the player's lines and returns what it printed.
+    public static string Do(params string[] lines)
+    {
+        StringWriter output = new StringWriter();
+        Commands.Out = output;
+        foreach (string line in lines)
+            Commands.Execute(line);
+        return output.ToString();
+    }
+
+    public static T Window<T>(WindowName name) where T : WindowBase
+    {
+        return WindowManager.Instance.GetWindow<T>(name);
+    }
+}
