@@ -49,9 +49,11 @@ public static class Commands
     const string HelpText =
 @"Commands (after each one the game runs 0.2 s):
   call <Component|path> <Method> [args]   a button's wired onClick: a public method of the front-most active component
+                                           (arrays comma-separated, objects by path, an Action a name printed as [callback] <name>)
   click|down|up <path>                     touch the centre of an object (lands on the front-most raycast target)
   drag <path> <dx> <dy>                    press at its centre and drag by (dx, dy) screen pixels (y up)
   tilt <x> <y>                             Input.acceleration
+  touches <n>                              n fingers rest on the screen (Input.touchCount) until touches 0
   trigger <path> <other path>              begin (or, if overlapping, end) the overlap of their 2D colliders
   key <KeyCode>                            e.g. key Escape
   pause | resume                           the app goes to the background / comes back
@@ -77,6 +79,7 @@ case-insensitive, '(Clone)' optional, Name#1 for the second of same-named siblin
                 case "call": Call(a); break;
                 case "click": case "down": case "up": case "drag": Touch(a); break;
                 case "tilt": Host.SetAcceleration(new Vector3(Num(a, 1), Num(a, 2), 0f)); break;
+                case "touches": Host.SetTouches(Prefabs.Arr((int)Num(a, 1), i => new Touch { fingerId = i, phase = TouchPhase.Stationary })); break;
                 case "trigger": Trigger(a); break;
                 case "key":
                     if (!Enum.TryParse(Arg(a, 1), true, out KeyCode key) || int.TryParse(a[1], out _))
@@ -186,14 +189,26 @@ case-insensitive, '(Clone)' optional, Name#1 for the second of same-named siblin
             var t = ps[i].ParameterType;
             try
             {
-                if (t == typeof(string)) values[i] = args[i];
-                else if (t.IsEnum) values[i] = Enum.Parse(t, args[i], true);
-                else if (t == typeof(bool)) values[i] = args[i] == "1" || bool.Parse(args[i]);
-                else values[i] = System.Convert.ChangeType(args[i], t, CultureInfo.InvariantCulture);
+                values[i] = Value(t, args[i]);
             }
             catch (Exception) { return null; }
         }
         return values;
+    }
+
+    // One typed argument as a value of type t; an array is comma-separated, a component is the object's path.
+    static object Value(Type t, string s)
+    {
+        if (t == typeof(string)) return s;
+        if (t.IsEnum) return Enum.Parse(t, s, true);
+        if (t == typeof(Action)) return (Action)(() => Out.WriteLine("[callback] " + s));
+        if (t == typeof(bool)) return s == "1" || bool.Parse(s);
+        if (typeof(Component).IsAssignableFrom(t)) return Find(s, true).GetComponent(t) ?? throw new CommandError(s);
+        if (!t.IsArray) return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+        var parts = s.Split(',');
+        var a = Array.CreateInstance(t.GetElementType(), parts.Length);
+        for (int k = 0; k < parts.Length; k++) a.SetValue(Value(t.GetElementType(), parts[k]), k);
+        return a;
     }
     #endregion
 
@@ -354,6 +369,7 @@ case-insensitive, '(Clone)' optional, Name#1 for the second of same-named siblin
             }
         }
         if (g != null && !seen && touchable) sb.Append(handler ? " (invisible)" : " (invisible, blocks touches)");
+        if (t.localScale.x < 0f) sb.Append(" (mirrored)");
         visible = seen || touchable;
         return sb.ToString();
     }
