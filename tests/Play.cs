@@ -29,6 +29,8 @@ public static class Play
         WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start).Btn_DeleteData();
         GameManager.Instance.BackToStart();
         GameDataManager.GamePause(1, true);
+        Host.SetAcceleration(Vector3.zero);
+        Host.SetTouches(new Touch[0]);
         Host.Frame();
     }
 
