@@ -389,7 +389,7 @@ public static partial class Prefabs
         Img("SuccessImage", ok.transform, 0, 0, 400, 300);
         var fail = Node("Fail", t, 0, 250, 400, 300);
         Img("FailImage", fail.transform, 0, 0, 400, 300);
-        w.m_FailAnim = Arr(3, i => { var a = Img("FailAnim" + i, fail.transform, 0, 0, 400, 300); a.gameObject.SetActive(false); return a; });
+        w.m_FailAnim = Arr(4, i => { var a = Img("FailAnim" + i, fail.transform, 0, 0, 400, 300); a.gameObject.SetActive(false); return a; });
         w.BlackLine = Img("BlackLine", fail.transform, 0, 0, 400, 300, false, 0f);
         w.m_ResultGos = new[] { ok, fail };
         ok.SetActive(false);
