@@ -370,6 +370,7 @@ case-insensitive, '(Clone)' optional, Name#1 for the second of same-named siblin
         }
         if (g != null && !seen && touchable) sb.Append(handler ? " (invisible)" : " (invisible, blocks touches)");
         if (t.localScale.x < 0f) sb.Append(" (mirrored)");
+        if (t.localEulerAngles.z != 0f) sb.Append(" (turned " + t.localEulerAngles.z.ToString("0", CultureInfo.InvariantCulture) + "° anticlockwise)");
         visible = seen || touchable;
         return sb.ToString();
     }
