@@ -63,7 +63,7 @@ public class LockJigsawBase : LockBase
                 continue;
             }
             if ((trans.anchoredPosition - m_TargetItems[i].GetComponent<RectTransform>().anchoredPosition).sqrMagnitude <
-                (trans.sizeDelta * trans.sizeDelta).sqrMagnitude * 0.125f)
+                trans.sizeDelta.sqrMagnitude * 0.125f)
             {
                 trans.anchoredPosition = m_TargetItems[i].GetComponent<RectTransform>().anchoredPosition;
                 TweenX.m_Instance.LockJigsaw(trans);
