@@ -28,6 +28,7 @@ public static class Play
                 WindowManager.Instance.CloseWindow(name);
         WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start).Btn_DeleteData();
         GameManager.Instance.BackToStart();
+        LanguageManager.Instance.GetLanguageInfo();
         GameDataManager.GamePause(1, true);
         Host.SetAcceleration(Vector3.zero);
         Host.SetTouches(new Touch[0]);
