@@ -24,7 +24,6 @@ namespace UnityEngine
 
         public static AssetBundle LoadFromFile(string path) => new AssetBundle { m_Folder = path, name = Path.GetFileName(path.TrimEnd('/', '\\')) };
 
-        public Object LoadAsset(string name) => LoadAsset(name, typeof(Object));
         public T LoadAsset<T>(string name) where T : Object => LoadAsset(name, typeof(T)) as T;
         public Object LoadAsset(string name, Type type)
         {
@@ -36,7 +35,6 @@ namespace UnityEngine
             if (asset is GameObject go && typeof(Component).IsAssignableFrom(type)) return go.GetComponent(type);
             return type.IsInstanceOfType(asset) ? asset : null;
         }
-        public void Unload(bool unloadAllLoadedObjects) { }
 
         Object LoadFile(string name)
         {

@@ -37,7 +37,6 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
         public bool mute { get; set; }
-        public float volume { get; set; } = 1;
         public bool isPlaying => m_Playing && !m_Paused && clip != null && (loop || Time.unscaledTime - m_StartTime < clip.length);
 
         public void Play()

@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+    public enum SendMessageOptions { RequireReceiver = 0 }
 
     public sealed class GameObject : Object
     {
@@ -18,7 +18,6 @@ namespace UnityEngine
         internal bool m_Loading;     // built by Build in the scene: messages wait for the next Host.Frame
         string m_Tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false, true) { }
         public GameObject(string name, params Type[] components) : this(name, false, true)
         {
@@ -34,7 +33,6 @@ namespace UnityEngine
             if (inScene) Runtime.s_Roots.Add(this);
         }
 
-        public GameObject gameObject => this;
         public Transform transform => m_Transform;
         public string tag { get => m_Tag; set => m_Tag = value ?? "Untagged"; }
         public int layer { get; set; }
@@ -94,34 +92,6 @@ namespace UnityEngine
             foreach (Component c in m_Components) if (c is T t) list.Add(t);
             return list.ToArray();
         }
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            if (!includeInactive && !activeInHierarchy) return default;
-            T t = GetComponent<T>();
-            if (t != null) return t;
-            foreach (Transform child in m_Transform.m_Children)
-            {
-                if (!includeInactive && !child.m_GameObject.m_ActiveSelf) continue;
-                t = child.m_GameObject.GetComponentInChildren<T>(includeInactive);
-                if (t != null) return t;
-            }
-            return default;
-        }
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            var list = new List<T>();
-            CollectInChildren(list, includeInactive);
-            return list.ToArray();
-        }
-        void CollectInChildren<T>(List<T> list, bool includeInactive)
-        {
-            if (!includeInactive && !activeInHierarchy) return;
-            foreach (Component c in m_Components) if (c is T t) list.Add(t);
-            foreach (Transform child in m_Transform.m_Children)
-                if (includeInactive || child.m_GameObject.m_ActiveSelf) child.m_GameObject.CollectInChildren(list, includeInactive);
-        }
         public T GetComponentInParent<T>()
         {
             for (Transform t = m_Transform; t != null; t = t.m_Parent)
@@ -149,8 +119,6 @@ namespace UnityEngine
             return c;
         }
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             if (m_Destroyed || !activeInHierarchy) return;

@@ -49,7 +49,6 @@ namespace UnityEngine
             Application.s_StreamingAssetsPath = streamingAssetsPath;
         }
         public static void SetReachability(NetworkReachability r) => Application.s_Reachability = r;
-        public static void SetSystemLanguage(SystemLanguage language) => Application.s_SystemLanguage = language;
         public static void SetAcceleration(Vector3 a) => Input.s_Acceleration = a;
         public static void SetTouches(params Touch[] touches) => Input.s_Touches = touches ?? new Touch[0];
         public static void PressKey(KeyCode key) => Input.s_KeysDown.Add(key);
@@ -65,14 +64,13 @@ namespace UnityEngine
 
         static PointerEventData NewPointer(Vector2 pos)
         {
-            var data = new PointerEventData(EventSystem.current) { position = pos, pressPosition = pos, button = PointerEventData.InputButton.Left };
+            var data = new PointerEventData(EventSystem.current) { position = pos, button = PointerEventData.InputButton.Left };
             return data;
         }
         static GameObject Hit(PointerEventData data)
         {
             var results = new List<RaycastResult>();
             EventSystem.RaycastScene(data.position, results);
-            data.pointerCurrentRaycast = results.Count > 0 ? results[0] : new RaycastResult();
             return results.Count > 0 ? results[0].gameObject : null;
         }
         static Camera EventCamera(GameObject hit)
@@ -87,11 +85,8 @@ namespace UnityEngine
             Input.s_MousePosition = screenPos;
             PointerEventData data = s_Pointer = NewPointer(screenPos);
             GameObject hit = Hit(data);
-            data.pointerPressRaycast = data.pointerCurrentRaycast;
             data.pressEventCamera = EventCamera(hit);
             data.eligibleForClick = true;
-            data.clickTime = Time.unscaledTime;
-            data.rawPointerPress = hit;
             if (hit != null)
             {
                 GameObject press = ExecuteEvents.ExecuteHierarchy(hit, data, ExecuteEvents.pointerDownHandler);
@@ -115,15 +110,11 @@ namespace UnityEngine
             if (data.pointerPress != null) ExecuteEvents.Execute(data.pointerPress, data, ExecuteEvents.pointerUpHandler);
             GameObject clickHandler = hit != null ? ExecuteEvents.GetEventHandler<IPointerClickHandler>(hit) : null;
             if (data.pointerPress != null && data.pointerPress == clickHandler && data.eligibleForClick && !data.dragging)
-            {
-                data.clickCount = 1;
                 ExecuteEvents.Execute(data.pointerPress, data, ExecuteEvents.pointerClickHandler);
-            }
             if (data.pointerDrag != null && data.dragging)
                 ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.endDragHandler);
             data.eligibleForClick = false;
             data.pointerPress = null;
-            data.rawPointerPress = null;
             data.dragging = false;
             data.pointerDrag = null;
             return hit;

@@ -35,8 +35,6 @@ namespace UnityEngine
 
     public class GUIContent
     {
-        public GUIContent() { }
-        public GUIContent(string text) { this.text = text; }
         public GUIContent(string text, string tooltip) { this.text = text; this.tooltip = tooltip; }
         public string text { get; set; } = "";
         public string tooltip { get; set; } = "";
@@ -44,9 +42,7 @@ namespace UnityEngine
 
     public sealed class GUILayoutOption
     {
-        internal readonly string m_Kind;
-        internal readonly float m_Value;
-        internal GUILayoutOption(string kind, float value) { m_Kind = kind; m_Value = value; }
+        GUILayoutOption() { }
     }
 
     public class GUI
@@ -69,9 +65,6 @@ namespace UnityEngine
 
     public class GUILayout
     {
-        public static GUILayoutOption Width(float width) => new GUILayoutOption("Width", width);
-        public static GUILayoutOption Height(float height) => new GUILayoutOption("Height", height);
-
         public static void Label(string text, params GUILayoutOption[] options) => GUI.Drawn.Add("Label: " + text);
         public static bool Button(string text, params GUILayoutOption[] options) { GUI.Drawn.Add("Button: " + text); return GUI.Pressed(text); }
         public static bool Button(GUIContent content, params GUILayoutOption[] options) => Button(content.text, options);

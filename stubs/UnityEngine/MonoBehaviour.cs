@@ -15,8 +15,6 @@ namespace UnityEngine
 
         // ---- Invoke
         public void Invoke(string methodName, float time) => Runtime.s_Invokes.Add(new Runtime.InvokeEntry { owner = this, method = methodName, due = Time.time + time });
-        public void CancelInvoke() => Runtime.s_Invokes.RemoveAll(e => e.owner == (object)this);
-        public void CancelInvoke(string methodName) => Runtime.s_Invokes.RemoveAll(e => e.owner == (object)this && e.method == methodName);
 
         // ---- coroutines
         public Coroutine StartCoroutine(IEnumerator routine) => StartCoroutine(routine, null);
@@ -40,7 +38,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { m_Owner = this, m_Routine = routine, m_MethodName = methodName };
+            var c = new Coroutine { m_Owner = this, m_MethodName = methodName };
             c.m_Stack.Push(routine);
             Runtime.s_Coroutines.Add(c);
             c.Step();
@@ -49,18 +47,6 @@ namespace UnityEngine
         public void StopCoroutine(string methodName)
         {
             foreach (Coroutine c in Runtime.s_Coroutines) if (c.m_Owner == (object)this && c.m_MethodName == methodName) c.m_Done = true;
-        }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in Runtime.s_Coroutines) if (c.m_Owner == (object)this && c.m_Routine == routine) c.m_Done = true;
-        }
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine.m_Owner == (object)this) routine.m_Done = true;
-        }
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine c in Runtime.s_Coroutines) if (c.m_Owner == (object)this) c.m_Done = true;
         }
     }
 
@@ -72,35 +58,27 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
 
-    public class WaitForSecondsRealtime : YieldInstruction
-    {
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_Owner;
-        internal IEnumerator m_Routine;
         internal string m_MethodName;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal bool m_Done;
         internal int m_MinFrame;          // resumes no earlier than this frame
         internal float m_WaitScaled = float.NegativeInfinity;
-        internal float m_WaitRealtime = float.NegativeInfinity;
         internal Coroutine m_WaitFor;
 
         internal Coroutine() { }
 
         internal bool Ready =>
-            Time.frameCount >= m_MinFrame && Time.time >= m_WaitScaled && Time.realtimeSinceStartup >= m_WaitRealtime
+            Time.frameCount >= m_MinFrame && Time.time >= m_WaitScaled
             && (m_WaitFor == null || m_WaitFor.m_Done);
 
         // Runs the routine until its next yield, which sets the wait condition.
         internal void Step()
         {
             m_WaitFor = null;
-            m_WaitScaled = m_WaitRealtime = float.NegativeInfinity;
+            m_WaitScaled = float.NegativeInfinity;
             while (!m_Done)
             {
                 IEnumerator top = m_Stack.Peek();
@@ -118,7 +96,6 @@ namespace UnityEngine
                 switch (y)
                 {
                     case WaitForSeconds w: m_WaitScaled = Time.time + w.m_Seconds; return;
-                    case WaitForSecondsRealtime w: m_WaitRealtime = Time.realtimeSinceStartup + w.waitTime; return;
                     case Coroutine c: m_WaitFor = c; return;
                     case IEnumerator e: m_Stack.Push(e); continue;
                     default: return;

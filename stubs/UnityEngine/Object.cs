@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         [NonSerialized] internal string m_Name = "";
         [NonSerialized] internal bool m_Destroyed;
-        [NonSerialized] internal bool m_DontDestroyOnLoad;
         [NonSerialized] readonly int m_InstanceID = ++s_NextID;
         static int s_NextID;
 
@@ -30,12 +29,8 @@ namespace UnityEngine
         public override int GetHashCode() => m_InstanceID;
         public override string ToString() => m_Destroyed ? "null" : name + " (" + GetType().FullName + ")";
 
-        public static Object Instantiate(Object original) => Clone.Instantiate(original, null, false, true);
-        public static Object Instantiate(Object original, Transform parent) => Clone.Instantiate(original, parent, false, false);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Clone.Instantiate(original, parent, instantiateInWorldSpace, false);
         public static T Instantiate<T>(T original) where T : Object => (T)Clone.Instantiate(original, null, false, true);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone.Instantiate(original, parent, false, false);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone.Instantiate(original, parent, worldPositionStays, false);
 
         public static void Destroy(Object obj) => Destroy(obj, 0);
         public static void Destroy(Object obj, float t)
@@ -43,18 +38,8 @@ namespace UnityEngine
             if (IsNull(obj)) return;
             Runtime.s_PendingDestroy.Add((obj, Time.time + t));
         }
-        public static void DestroyImmediate(Object obj) => DestroyImmediate(obj, false);
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-        {
-            if (IsNull(obj)) return;
-            obj.DestroyNow();
-        }
         internal virtual void DestroyNow() => m_Destroyed = true;
-        public static void DontDestroyOnLoad(Object target)
-        {
-            if (IsNull(target)) return;
-            target.m_DontDestroyOnLoad = true;
-        }
+        public static void DontDestroyOnLoad(Object target) { }
 
         public static T FindObjectOfType<T>() where T : Object
         {
@@ -71,18 +56,10 @@ namespace UnityEngine
         }
     }
 
-    public class UnityException : Exception
-    {
-        public UnityException() { }
-        public UnityException(string message) : base(message) { }
-        public UnityException(string message, Exception innerException) : base(message, innerException) { }
-    }
+    public class UnityException : Exception { }
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
-    public abstract class PropertyAttribute : Attribute
-    {
-        public int order { get; set; }
-    }
+    public abstract class PropertyAttribute : Attribute { }
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
     public class HeaderAttribute : PropertyAttribute

@@ -39,17 +39,12 @@ namespace UnityEngine
         static void Remove(string key) { Data.ints.Remove(key); s_Store.floats.Remove(key); s_Store.strings.Remove(key); }
 
         public static void SetInt(string key, int value) { Remove(key); s_Store.ints[key] = value; Write(); }
-        public static void SetFloat(string key, float value) { Remove(key); s_Store.floats[key] = value; Write(); }
         public static void SetString(string key, string value) { Remove(key); s_Store.strings[key] = value ?? ""; Write(); }
         public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) => Data.ints.TryGetValue(key, out int v) ? v : defaultValue;
-        public static float GetFloat(string key) => GetFloat(key, 0);
-        public static float GetFloat(string key, float defaultValue) => Data.floats.TryGetValue(key, out float v) ? v : defaultValue;
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => Data.strings.TryGetValue(key, out string v) ? v : defaultValue;
         public static bool HasKey(string key) => Data.ints.ContainsKey(key) || s_Store.floats.ContainsKey(key) || s_Store.strings.ContainsKey(key);
-        public static void DeleteKey(string key) { Remove(key); Write(); }
         public static void DeleteAll() { Data.ints.Clear(); s_Store.floats.Clear(); s_Store.strings.Clear(); Write(); }
-        public static void Save() { if (Data != null) Write(); }
     }
 }

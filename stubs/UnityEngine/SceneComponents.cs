@@ -4,8 +4,7 @@ using System;
 
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
-    public enum ForceMode2D { Force = 0, Impulse = 1 }
+    public enum ForceMode2D { Force = 0 }
 
     public sealed class Camera : Behaviour
     {
@@ -21,13 +20,11 @@ namespace UnityEngine
             }
         }
         public Vector3 ScreenToWorldPoint(Vector3 position) => new Vector3(position.x, position.y, 0);
-        public Vector3 WorldToScreenPoint(Vector3 position) => new Vector3(position.x, position.y, 0);
     }
 
     public sealed class Canvas : Behaviour
     {
         public Camera worldCamera { get; set; }
-        public RenderMode renderMode { get; set; } = RenderMode.ScreenSpaceCamera;
     }
 
     public sealed class CanvasGroup : Behaviour

@@ -7,9 +7,9 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
-    public enum TextureWrapMode { Repeat = 0, Clamp = 1, Mirror = 2, MirrorOnce = 3 }
-    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, RGBA4444 = 13, BGRA32 = 14, ETC_RGB4 = 34, ETC2_RGBA8 = 47 }
+    public enum FilterMode { Bilinear = 1 }
+    public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
+    public enum TextureFormat { RGBA32 = 4 }
 
     public class Texture : Object
     {
@@ -48,14 +48,7 @@ namespace UnityEngine
             if (x < 0 || y < 0 || x >= m_Width || y >= m_Height) return;
             m_Pixels[y * m_Width + x] = color;
         }
-        public Color[] GetPixels() => (Color[])m_Pixels.Clone();
-        public void SetPixels(Color[] colors)
-        {
-            if (colors.Length != m_Pixels.Length) throw new ArgumentException("Array size must be at least width*height");
-            Array.Copy(colors, m_Pixels, colors.Length);
-        }
         public void Apply() { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable = false) { }
         internal override Object CloneAsset()
         {
             var t = (Texture2D)base.CloneAsset();
@@ -85,10 +78,9 @@ namespace UnityEngine
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
         public Rect textureRect => rect;
-        public Vector2 pivot { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-            new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), name = texture != null ? texture.name : "" };
+            new Sprite { texture = texture, rect = rect, name = texture != null ? texture.name : "" };
     }
 
     public class Material : Object
@@ -96,13 +88,10 @@ namespace UnityEngine
         Dictionary<string, object> m_Values = new Dictionary<string, object>();
 
         internal Material() { }
-        public Material(Material source) { name = source.name; m_Values = new Dictionary<string, object>(source.m_Values); }
 
         T Get<T>(string name) => m_Values.TryGetValue(name, out object v) && v is T t ? t : default;
         public void SetTexture(string name, Texture value) => m_Values[name] = value;
-        public Texture GetTexture(string name) => Get<Texture>(name);
         public void SetVector(string name, Vector4 value) => m_Values[name] = value;
-        public Vector4 GetVector(string name) => Get<Vector4>(name);
         public void SetFloat(string name, float value) => m_Values[name] = value;
         public float GetFloat(string name) => Get<float>(name);
         internal override Object CloneAsset()
@@ -118,12 +107,9 @@ namespace UnityEngine
         string m_Text;
         byte[] m_Bytes;
 
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { m_Text = text ?? ""; }
         internal TextAsset(byte[] bytes, string name) { m_Bytes = bytes; this.name = name; }
 
         public string text => m_Text ??= Encoding.UTF8.GetString(m_Bytes).TrimStart('\uFEFF');
-        public byte[] bytes => m_Bytes ??= Encoding.UTF8.GetBytes(m_Text);
         public override string ToString() => text;
     }
 }

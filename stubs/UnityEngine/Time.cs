@@ -16,7 +16,6 @@ namespace UnityEngine
         public static float deltaTime => s_InFixed ? fixedDeltaTime : s_DeltaTime;
         public static float unscaledTime => (float)s_Unscaled;
         public static float unscaledDeltaTime => s_UnscaledDelta;
-        public static float realtimeSinceStartup => (float)s_Unscaled;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get => s_TimeScale; set => s_TimeScale = Math.Max(0, value); }
         public static int frameCount => s_FrameCount;
@@ -47,7 +46,6 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
     }
 

@@ -3,7 +3,6 @@
    parent rect, Unity's rules) and RectTransformUtility. World units are screen pixels; a root
    RectTransform carrying a Canvas is centred on the screen with the screen's size. */
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -12,7 +11,6 @@ namespace UnityEngine
     internal struct Affine
     {
         public float a, b, c, d, tx, ty, tz;
-        public static Affine Identity => new Affine { a = 1, d = 1 };
         public static Affine TRS(Vector3 p, float degrees, Vector3 s)
         {
             double r = degrees * Math.PI / 180;
@@ -38,7 +36,7 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform m_Parent;
         [NonSerialized] internal List<Transform> m_Children = new List<Transform>();
@@ -84,7 +82,6 @@ namespace UnityEngine
         public Transform parent { get => m_Parent; set => SetParent(value, true); }
         public int childCount => m_Children.Count;
         public Transform GetChild(int index) => m_Children[index];
-        public IEnumerator GetEnumerator() => new List<Transform>(m_Children).GetEnumerator();
         public bool IsChildOf(Transform parent)
         {
             for (Transform t = this; t != null; t = t.m_Parent) if (t == parent) return true;
@@ -133,7 +130,6 @@ namespace UnityEngine
             else Runtime.s_Roots.Remove(m_GameObject);
             m_Parent = null;
         }
-        public int GetSiblingIndex() => m_Parent != null ? m_Parent.m_Children.IndexOf(this) : Math.Max(0, Runtime.s_Roots.IndexOf(m_GameObject));
         public void SetSiblingIndex(int index)
         {
             if (m_Parent != null)
@@ -145,7 +141,6 @@ namespace UnityEngine
             else if (Runtime.s_Roots.Remove(m_GameObject))
                 Runtime.s_Roots.Insert(Mathf.Clamp(index, 0, Runtime.s_Roots.Count), m_GameObject);
         }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
         // AddComponent<RectTransform> on a plain GameObject: the transform becomes a RectTransform.
@@ -213,7 +208,6 @@ namespace UnityEngine
         }
         public Vector2 anchorMin { get => m_AnchorMin; set => m_AnchorMin = value; }
         public Vector2 anchorMax { get => m_AnchorMax; set => m_AnchorMax = value; }
-        public Vector2 pivot { get => m_Pivot; set => m_Pivot = value; }
         public Vector2 sizeDelta { get => IsScreenCanvas ? new Vector2(Screen.width, Screen.height) : m_SizeDelta; set => m_SizeDelta = value; }
         public Vector2 anchoredPosition { get => m_AnchoredPosition; set => m_AnchoredPosition = value; }
     }

@@ -9,7 +9,6 @@ namespace UnityEngine.EventSystems
     public abstract class UIBehaviour : MonoBehaviour
     {
         public virtual bool IsActive() => isActiveAndEnabled;
-        public bool IsDestroyed() => m_Destroyed;
     }
 
     public class EventSystem : UIBehaviour
@@ -42,7 +41,7 @@ namespace UnityEngine.EventSystems
             foreach (GameObject root in Runtime.s_Roots.ToArray())
                 if (root.m_InScene) Walk(root.m_Transform, false, false, screenPos, hits);
             for (int i = hits.Count - 1; i >= 0; i--)
-                results.Add(new RaycastResult { gameObject = hits[i].gameObject, depth = i, index = results.Count, screenPosition = screenPos, worldPosition = new Vector3(screenPos.x, screenPos.y, 0) });
+                results.Add(new RaycastResult { gameObject = hits[i].gameObject });
         }
         static void Walk(Transform t, bool inCanvas, bool blocked, Vector2 screenPos, List<Graphic> hits)
         {
@@ -64,20 +63,9 @@ namespace UnityEngine.EventSystems
     public struct RaycastResult
     {
         public GameObject gameObject { get; set; }
-        public float distance;
-        public float index;
-        public int depth;
-        public Vector3 worldPosition;
-        public Vector2 screenPosition;
-        public override string ToString() => "Name: " + gameObject + "\nscreenPosition: " + screenPosition;
     }
 
-    public abstract class AbstractEventData
-    {
-        protected bool m_Used;
-        public virtual bool used => m_Used;
-        public virtual void Use() => m_Used = true;
-    }
+    public abstract class AbstractEventData { }
 
     public class BaseEventData : AbstractEventData
     {
@@ -86,20 +74,14 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left = 0, Right = 1, Middle = 2 }
+        public enum InputButton { Left = 0 }
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
-        public GameObject rawPointerPress { get; set; }
         public GameObject pointerDrag { get; set; }
-        public RaycastResult pointerCurrentRaycast { get; set; }
-        public RaycastResult pointerPressRaycast { get; set; }
         public bool eligibleForClick { get; set; }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
-        public float clickTime { get; set; }
-        public int clickCount { get; set; }
         public bool dragging { get; set; }
         public InputButton button { get; set; }
         public Camera pressEventCamera { get; set; }

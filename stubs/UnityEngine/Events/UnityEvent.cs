@@ -8,7 +8,6 @@ using System.Reflection;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     [Serializable]
     internal class PersistentCall
@@ -25,7 +24,6 @@ namespace UnityEngine.Events
 
         public void AddPersistentListener(Object target, string methodName, object argument = null) =>
             m_PersistentCalls.Add(new PersistentCall { m_Target = target, m_MethodName = methodName, m_Argument = argument });
-        public abstract void RemoveAllListeners();
 
         // Persistent calls first (0 or 1 argument: the stored one, else the dynamic one), as Unity does.
         internal void InvokePersistent(object dynamicArg, bool hasDynamic)
@@ -63,27 +61,10 @@ namespace UnityEngine.Events
 
         public UnityEvent() { }
         public void AddListener(UnityAction call) => (m_Calls ??= new List<UnityAction>()).Add(call);
-        public void RemoveListener(UnityAction call) => m_Calls?.Remove(call);
-        public override void RemoveAllListeners() => m_Calls?.Clear();
         public void Invoke()
         {
             InvokePersistent(null, false);
             if (m_Calls != null) foreach (UnityAction a in m_Calls.ToArray()) a();
-        }
-    }
-
-    [Serializable]
-    public abstract class UnityEvent<T0> : UnityEventBase
-    {
-        [NonSerialized] List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
-
-        public void AddListener(UnityAction<T0> call) => (m_Calls ??= new List<UnityAction<T0>>()).Add(call);
-        public void RemoveListener(UnityAction<T0> call) => m_Calls?.Remove(call);
-        public override void RemoveAllListeners() => m_Calls?.Clear();
-        public void Invoke(T0 arg0)
-        {
-            InvokePersistent(arg0, true);
-            if (m_Calls != null) foreach (UnityAction<T0> a in m_Calls.ToArray()) a(arg0);
         }
     }
 }

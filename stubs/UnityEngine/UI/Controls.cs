@@ -49,7 +49,6 @@ namespace UnityEngine.UI
         [NonSerialized] bool m_Dragging;
 
         public RectTransform content { get => m_Content; set => m_Content = value; }
-        public RectTransform viewport { get => m_Viewport; set => m_Viewport = value; }
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
         public MovementType movementType { get; set; } = MovementType.Elastic;
@@ -103,39 +102,9 @@ namespace UnityEngine.UI
 
     public class Outline : Shadow { }
 
+    // The aspect ratio is kept; no layout is done.
     public class AspectRatioFitter : UIBehaviour
     {
-        public enum AspectMode { None = 0, WidthControlsHeight = 1, HeightControlsWidth = 2, FitInParent = 3, EnvelopeParent = 4 }
-
-        [SerializeField] AspectMode m_AspectMode;
-        [SerializeField] float m_AspectRatio = 1;
-
-        public AspectMode aspectMode { get => m_AspectMode; set { m_AspectMode = value; Apply(); } }
-        public float aspectRatio { get => m_AspectRatio; set { m_AspectRatio = value; Apply(); } }
-
-        void OnEnable() => Apply();
-
-        void Apply()
-        {
-            var rt = transform as RectTransform;
-            if (rt == null || m_AspectRatio <= 0) return;
-            Rect r = rt.rect;
-            switch (m_AspectMode)
-            {
-                case AspectMode.WidthControlsHeight: rt.sizeDelta = new Vector2(rt.sizeDelta.x, rt.sizeDelta.y + r.width / m_AspectRatio - r.height); break;
-                case AspectMode.HeightControlsWidth: rt.sizeDelta = new Vector2(rt.sizeDelta.x + r.height * m_AspectRatio - r.width, rt.sizeDelta.y); break;
-                case AspectMode.FitInParent:
-                case AspectMode.EnvelopeParent:
-                    if (!(rt.parent is RectTransform p)) break;
-                    Vector2 ps = p.rect.size;
-                    Vector2 size = new Vector2(ps.x, ps.x / m_AspectRatio);
-                    if ((m_AspectMode == AspectMode.FitInParent) == (size.y > ps.y)) size = new Vector2(ps.y * m_AspectRatio, ps.y);
-                    rt.anchorMin = Vector2.zero;
-                    rt.anchorMax = Vector2.one;
-                    rt.anchoredPosition = Vector2.zero;
-                    rt.sizeDelta = size - ps;
-                    break;
-            }
-        }
+        public float aspectRatio { get; set; } = 1;
     }
 }
