@@ -6,22 +6,13 @@ public class Missions10to12Tests
 {
     static Window_Result Result => Play.Window<Window_Result>(WindowName.Window_Result);
 
-    static void AssertWon(int mission, string printed)
-    {
-        Assert.Contains("[sound] effect_success", printed);
-        Assert.True(Result.m_ResultGos[0].activeSelf);
-        Assert.True(GameDataManager.GetSetttingData("MissionFinish" + (mission - 1)));
-        Assert.Equal(1, GameDataManager.Medal);
-        Assert.True(GameDataManager.GetSetttingData("MissionUnLock" + mission));
-    }
-
     [Fact]
     public void Mission10_HoldingTheGunUntilTheBarIsFullFeedsHim()
     {
         Play.Fresh();
         Play.Do("call Window_Start Btn_GameUnLockMiss 9", "call Window_Start Btn_SelectMission",
             "call Window_Start Btn_DifficultySelect 9", "call Window_Difficulty Btn_StartSimple", "wait 4");
-        AssertWon(10, Play.Do("down Gun", "wait 1.2", "up Gun", "wait 4"));
+        Play.AssertWon(10, Play.Do("down Gun", "wait 1.2", "up Gun", "wait 4"));
     }
 
     [Fact]
@@ -43,7 +34,7 @@ public class Missions10to12Tests
         GameManager.Instance.StartMission(MissionName.m10);
         string printed = Play.Do("wait 4", "down Gun", "wait 0.15", "up Gun", "wait 4");
         Assert.Contains("移动条位置   7", printed);
-        AssertWon(11, printed);
+        Play.AssertWon(11, printed);
         Assert.True(GameDataManager.GetCollectData("Collect19"));
     }
 
@@ -52,7 +43,7 @@ public class Missions10to12Tests
     {
         Play.Fresh();
         GameManager.Instance.StartMission(MissionName.m11);
-        AssertWon(12, Play.Do("wait 4", "click Mouth", "down Gun", "wait 0.15", "up Gun", "wait 4"));
+        Play.AssertWon(12, Play.Do("wait 4", "click Mouth", "down Gun", "wait 0.15", "up Gun", "wait 4"));
     }
 
     [Fact]

@@ -14,22 +14,13 @@ public class Missions1to3Tests
         Play.Do("wait 4.2");
     }
 
-    static void AssertWon(int mission, string printed)
-    {
-        Assert.Contains("[sound] effect_success", printed);
-        Assert.True(Result.m_ResultGos[0].activeSelf);
-        Assert.True(GameDataManager.GetSetttingData("MissionFinish" + (mission - 1)));
-        Assert.Equal(1, GameDataManager.Medal);
-        Assert.True(GameDataManager.GetSetttingData("MissionUnLock" + mission));
-    }
-
     [Fact]
     public void Mission1_BreakingTheNoseBubbleThenOpeningBothEyesWins()
     {
         Play.Fresh();
         Play.Do("call Window_Start Btn_GameUnLockMiss 0", "call Window_Start Btn_DifficultySelect 0",
             "call Window_Difficulty Btn_StartSimple", "wait 4.2", "wait 10");
-        AssertWon(1, Play.Do("click Mission1/Btn_NoseBreak", "click Mission1/EyeLeft", "click Mission1/EyeRight", "wait 3"));
+        Play.AssertWon(1, Play.Do("click Mission1/Btn_NoseBreak", "click Mission1/EyeLeft", "click Mission1/EyeRight", "wait 3"));
         Assert.True(GameDataManager.GetCollectData("Collect1"));
         Assert.True(GameDataManager.GetCollectData("Collect3"));
     }
@@ -49,14 +40,14 @@ public class Missions1to3Tests
     public void Mission2_DraggingTheQuiltOffWins()
     {
         Start(MissionName.m1);
-        AssertWon(2, Play.Do("drag Mission2/Quilt 0 -400", "wait 3"));
+        Play.AssertWon(2, Play.Do("drag Mission2/Quilt 0 -400", "wait 3"));
     }
 
     [Fact]
     public void Mission3_PressingBothEyesAtOnceWins()
     {
         Start(MissionName.m2);
-        AssertWon(3, Play.Do("touches 2", "click Mission3/EyeLeft", "click Mission3/EyeRight", "touches 0", "wait 3"));
+        Play.AssertWon(3, Play.Do("touches 2", "click Mission3/EyeLeft", "click Mission3/EyeRight", "touches 0", "wait 3"));
     }
 
     [Fact]

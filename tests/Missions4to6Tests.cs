@@ -18,15 +18,6 @@ public class Missions4to6Tests
         Play.Do("tilt 0 0", "wait 4.2");
     }
 
-    static void AssertWon(int mission, string printed)
-    {
-        Assert.Contains("[sound] effect_success", printed);
-        Assert.True(Result.m_ResultGos[0].activeSelf);
-        Assert.True(GameDataManager.GetSetttingData("MissionFinish" + (mission - 1)));
-        Assert.Equal(1, GameDataManager.Medal);
-        Assert.True(GameDataManager.GetSetttingData("MissionUnLock" + mission));
-    }
-
     static void AssertFailed(string printed)
     {
         Assert.Contains("[sound] effect_failed", printed);
@@ -41,7 +32,7 @@ public class Missions4to6Tests
         Play.Fresh();
         Play.Do("call Window_Start Btn_GameUnLockMiss 3", "call Window_Start Btn_SelectMission",
             "call Window_Start Btn_DifficultySelect 3", "call Window_Difficulty Btn_StartSimple", "wait 4.2");
-        AssertWon(4, Play.Do(Pulls(6).Append("wait 2.5").ToArray()));
+        Play.AssertWon(4, Play.Do(Pulls(6).Append("wait 2.5").ToArray()));
         Play.Do("call Window_Result Btn_Next");
         Assert.True(Play.Window<Window_Difficulty>(WindowName.Window_Difficulty).m_Button[1].raycastTarget);
     }
@@ -59,7 +50,7 @@ public class Missions4to6Tests
     {
         Start(MissionName.m4);
         Play.Do(Pulls(1).Concat(new[] { "wait 1.2", "tilt 0 1", "tilt 0 0" }).ToArray());
-        AssertWon(5, Play.Do(Pulls(5).Append("wait 2.5").ToArray()));
+        Play.AssertWon(5, Play.Do(Pulls(5).Append("wait 2.5").ToArray()));
     }
 
     [Fact]
@@ -76,7 +67,7 @@ public class Missions4to6Tests
         Start(MissionName.m5);
         GameDataManager.InsectDead = 4;   // swatted four times in earlier plays
         Play.Do(Pulls(1).Concat(new[] { "wait 1.2", "tilt 0 1", "tilt 0 0", "click BtnInsect", "wait 3" }).ToArray());
-        AssertWon(6, Play.Do(Pulls(5).Append("wait 3").ToArray()));
+        Play.AssertWon(6, Play.Do(Pulls(5).Append("wait 3").ToArray()));
         Assert.True(GameDataManager.GetCollectData("Collect15"));
     }
 

@@ -28,15 +28,6 @@ public class Missions7to9Tests
         return printed + Play.Do($"trigger DogImage{slot} Aperture/CircleImage", "wait 3");
     }
 
-    static void AssertWon(int mission, string printed)
-    {
-        Assert.Contains("[sound] effect_success", printed);
-        Assert.True(Result.m_ResultGos[0].activeSelf);
-        Assert.True(GameDataManager.GetSetttingData("MissionFinish" + (mission - 1)));
-        Assert.Equal(1, GameDataManager.Medal);
-        Assert.True(GameDataManager.GetSetttingData("MissionUnLock" + mission));
-    }
-
     [Fact]
     public void Mission7_FindingTheDogShownWinsAndRecordsIt()
     {
@@ -46,7 +37,7 @@ public class Missions7to9Tests
         int type = Type(Part("FoundImage"));
         for (int k = 0; k < 7; k++)
             if (k != type) GameDataManager.SaveCollect("Dog" + k, "1");   // the other six found before
-        AssertWon(7, Spot(Slot(true)));
+        Play.AssertWon(7, Spot(Slot(true)));
         Assert.True(GameDataManager.GetCollectData("Dog" + type));
         Assert.True(GameDataManager.GetCollectData("Collect11"));
         Assert.True(Result.m_CollectImage.gameObject.activeSelf);
@@ -73,7 +64,7 @@ public class Missions7to9Tests
         Play.Fresh();
         GameManager.Instance.StartMission(MissionName.m7);
         Play.Do("wait 4.5");
-        AssertWon(8, Spot(Slot(true)));
+        Play.AssertWon(8, Spot(Slot(true)));
     }
 
     [Fact]
@@ -93,7 +84,7 @@ public class Missions7to9Tests
         Play.Fresh();
         GameManager.Instance.StartMission(MissionName.m8);
         Play.Do("wait 4.5");
-        AssertWon(9, Spot(Slot(true)));
+        Play.AssertWon(9, Spot(Slot(true)));
         Assert.True(GameDataManager.GetCollectData("Collect12"));
         Assert.True(Result.m_CollectImage.gameObject.activeSelf);
     }

@@ -49,4 +49,16 @@ public static class Play
     {
         return WindowManager.Instance.GetWindow<T>(name);
     }
+
+    // A won mission (number 1..24): the success sound and window, the mission saved as finished, the
+    // first medal and the next mission unlocked.
+    public static void AssertWon(int mission, string printed)
+    {
+        Window_Result result = Window<Window_Result>(WindowName.Window_Result);
+        Assert.Contains("[sound] effect_success", printed);
+        Assert.True(result.m_ResultGos[0].activeSelf);
+        Assert.True(GameDataManager.GetSetttingData("MissionFinish" + (mission - 1)));
+        Assert.Equal(1, GameDataManager.Medal);
+        Assert.True(GameDataManager.GetSetttingData("MissionUnLock" + mission));
+    }
 }
