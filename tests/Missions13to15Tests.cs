@@ -41,14 +41,6 @@ public class Missions13to15Tests
         return -1;
     }
 
-    static void AssertWon(int mission)
-    {
-        Assert.True(Result.m_ResultGos[0].activeSelf);
-        Assert.True(GameDataManager.GetSetttingData("MissionFinish" + (mission - 1)));
-        Assert.Equal(1, GameDataManager.Medal);
-        Assert.True(GameDataManager.GetSetttingData("MissionUnLock" + mission));
-    }
-
     [Fact]
     public void Mission13_TwentyTurnsThenWalkingAwayWinsAchievement8()
     {
@@ -58,7 +50,7 @@ public class Missions13to15Tests
         for (int i = 0; i < 10; i++)
             Play.Do("call Mission13 Btn_KeyDown 1", "call Mission13 Btn_KeyDown 0");
         Assert.Equal(-1, Walk(13));
-        AssertWon(13);
+        Play.AssertWon(13);
         Assert.True(GameDataManager.GetCollectData("Collect8"));
         Assert.True(Result.m_CollectImage.gameObject.activeSelf);
     }
@@ -87,7 +79,7 @@ public class Missions13to15Tests
         GameManager.Instance.StartMission(MissionName.m13);
         Play.Do("wait 4.2");
         Assert.Equal(-1, Walk(14));
-        AssertWon(14);
+        Play.AssertWon(14);
     }
 
     [Fact]
@@ -97,7 +89,7 @@ public class Missions13to15Tests
         GameManager.Instance.StartMission(MissionName.m14);
         Play.Do("wait 4.2");
         Assert.Equal(-1, Walk(15));
-        AssertWon(15);
+        Play.AssertWon(15);
     }
 
     [Fact]

@@ -33,18 +33,11 @@ public class Missions16to18Tests
         return Play.Do("wait 3", "look Window_Result");
     }
 
-    static void AssertWon(int idx)
-    {
-        Assert.True(GameDataManager.GetSetttingData("MissionFinish" + idx));
-        Assert.True(GameDataManager.GetSetttingData("MissionUnLock" + (idx + 1)));
-        Assert.Equal(1, GameDataManager.Medal);
-    }
-
     [Fact]
     public void Mission16_TakingWhatMomNeedsWins()
     {
         Assert.Contains("Success", Shop(MissionName.m15, 1));
-        AssertWon(15);
+        Play.AssertWon(16);
     }
 
     [Fact]
@@ -60,7 +53,7 @@ public class Missions16to18Tests
     public void Mission17_ThreeShelvesWinAndQuickGrantsAchievement16()
     {
         Assert.Contains("Success", Shop(MissionName.m16, 3));
-        AssertWon(16);
+        Play.AssertWon(17);
         int left = int.Parse(F<Text>(MissionManager.Instance.m_MissionNow, "FailTime").text);
         Assert.Equal(left >= 10, GameDataManager.GetCollectData("Collect16"));
     }
@@ -80,7 +73,7 @@ public class Missions16to18Tests
     public void Mission18_ThreeShelvesWinAndQuickGrantsAchievement17()
     {
         Assert.Contains("Success", Shop(MissionName.m17, 3));
-        AssertWon(17);
+        Play.AssertWon(18);
         int left = int.Parse(F<Text>(MissionManager.Instance.m_MissionNow, "FailTime").text);
         Assert.Equal(left >= 8, GameDataManager.GetCollectData("Collect17"));
     }

@@ -44,10 +44,7 @@ public class Missions19to21Tests
     static void AssertWon(int mission, string printed)
     {
         Assert.Contains("[sound] effect_GirlScared", printed);
-        Assert.True(Result.m_ResultGos[0].activeSelf);
-        Assert.True(GameDataManager.GetSetttingData("MissionFinish" + (mission - 1)));
-        Assert.Equal(1, GameDataManager.Medal);
-        Assert.True(GameDataManager.GetSetttingData("MissionUnLock" + mission));
+        Play.AssertWon(mission);
     }
 
     [Fact]

@@ -51,13 +51,6 @@ public class Missions22to24Tests
         return Play.Do("wait 6", "look Window_Result");
     }
 
-    static void AssertWon(int idx)
-    {
-        Assert.True(GameDataManager.GetSetttingData("MissionFinish" + idx));
-        Assert.True(GameDataManager.GetSetttingData("MissionUnLock" + (idx + 1)));
-        Assert.Equal(1, GameDataManager.Medal);
-    }
-
     [Fact]
     public void Mission22_RepeatingMomWinsAndLeftRightOnlyGrantsAchievement21()
     {
@@ -65,7 +58,7 @@ public class Missions22to24Tests
         var seq = Watch(m, 4);
         Press(m, seq);
         Assert.Contains("Success", Play.Do("wait 4", "look Window_Result"));
-        AssertWon(21);
+        Play.AssertWon(22);
         Assert.Equal(seq.All(d => d >= 2), GameDataManager.GetCollectData("Collect21"));
     }
 
@@ -73,14 +66,14 @@ public class Missions22to24Tests
     public void Mission23_RepeatingMomTwiceWins()
     {
         Assert.Contains("Success", Rounds(Start(MissionName.m22), 2));
-        AssertWon(22);
+        Play.AssertWon(23);
     }
 
     [Fact]
     public void Mission24_RepeatingMomOnShuffledArrowsWins()
     {
         Assert.Contains("Success", Rounds(Start(MissionName.m23), 2));
-        AssertWon(23);
+        Play.AssertWon(24);
     }
 
     [Fact]

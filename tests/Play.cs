@@ -54,8 +54,14 @@ public static class Play
     // first medal and the next mission unlocked.
     public static void AssertWon(int mission, string printed)
     {
-        Window_Result result = Window<Window_Result>(WindowName.Window_Result);
         Assert.Contains("[sound] effect_success", printed);
+        AssertWon(mission);
+    }
+
+    // A won mission, without its sound.
+    public static void AssertWon(int mission)
+    {
+        Window_Result result = Window<Window_Result>(WindowName.Window_Result);
         Assert.True(result.m_ResultGos[0].activeSelf);
         Assert.True(GameDataManager.GetSetttingData("MissionFinish" + (mission - 1)));
         Assert.Equal(1, GameDataManager.Medal);
