@@ -5,8 +5,6 @@ using Xunit;
 
 public class Missions4to6Tests
 {
-    static Window_Result Result => Play.Window<Window_Result>(WindowName.Window_Result);
-
     // n pulls of the paper, taken where it comes off the roll.
     static string[] Pulls(int n) => Enumerable.Repeat("drag Paper 0 -800", n).ToArray();
 
@@ -16,14 +14,6 @@ public class Missions4to6Tests
         Play.Fresh();
         GameManager.Instance.StartMission(name);
         Play.Do("tilt 0 0", "wait 4.2");
-    }
-
-    static void AssertFailed(string printed)
-    {
-        Assert.Contains("[sound] effect_failed", printed);
-        Assert.True(Result.m_ResultGos[1].activeSelf);
-        Assert.True(Result.m_FailAnim[0].gameObject.activeSelf);
-        Assert.Equal(1f, Result.BlackLine.color.a);
     }
 
     [Fact]
@@ -41,7 +31,7 @@ public class Missions4to6Tests
     public void Mission4_StoppingTooLongFails()
     {
         Start(MissionName.m3);
-        AssertFailed(Play.Do(Pulls(2).Append("wait 6").ToArray()));
+        Play.AssertFailed(Play.Do(Pulls(2).Append("wait 6").ToArray()));
         Assert.False(GameDataManager.GetSetttingData("MissionFinish3"));
     }
 
@@ -57,7 +47,7 @@ public class Missions4to6Tests
     public void Mission5_SwattingTheMosquitoOnThePaperFails()
     {
         Start(MissionName.m4);
-        AssertFailed(Play.Do(Pulls(1).Concat(new[] { "wait 2", "click insectShadow", "wait 2" }).ToArray()));
+        Play.AssertFailed(Play.Do(Pulls(1).Concat(new[] { "wait 2", "click insectShadow", "wait 2" }).ToArray()));
         Assert.True(GameDataManager.GetCollectData("Collect13"));
     }
 
@@ -77,7 +67,7 @@ public class Missions4to6Tests
         Start(MissionName.m5);
         string printed = Play.Do(Pulls(6).Append("wait 3").ToArray());
         Assert.Contains("[sound] effect_ManBellow", printed);
-        AssertFailed(printed);
+        Play.AssertFailed(printed);
         Assert.True(GameDataManager.GetCollectData("Collect14"));
     }
 }

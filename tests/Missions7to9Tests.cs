@@ -51,10 +51,7 @@ public class Missions7to9Tests
         Play.Do("wait 7.5");
         string printed = Spot(Slot(false));
         Assert.Contains("[sound] effect_Dog", printed);
-        Assert.Contains("[sound] effect_failed", printed);
-        Assert.True(Result.m_ResultGos[1].activeSelf);
-        Assert.True(Result.m_FailAnim[0].gameObject.activeSelf);
-        Assert.Equal(1f, Result.BlackLine.color.a);
+        Play.AssertFailed(printed);
         Assert.False(GameDataManager.GetSetttingData("MissionFinish6"));
     }
 

@@ -67,4 +67,14 @@ public static class Play
         Assert.Equal(1, GameDataManager.Medal);
         Assert.True(GameDataManager.GetSetttingData("MissionUnLock" + mission));
     }
+
+    // A failed mission: the fail sound, the fail window with its first fail animation and the black line.
+    public static void AssertFailed(string printed)
+    {
+        Window_Result result = Window<Window_Result>(WindowName.Window_Result);
+        Assert.Contains("[sound] effect_failed", printed);
+        Assert.True(result.m_ResultGos[1].activeSelf);
+        Assert.True(result.m_FailAnim[0].gameObject.activeSelf);
+        Assert.Equal(1f, result.BlackLine.color.a);
+    }
 }
