@@ -72,8 +72,11 @@ public class MissionManager
             WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag).CloseBagPop(pop.Value);
     }
 
+    // Ends the mission's play (a skip ends it as its win does) and closes its panels and pops.
     public void ClearAll()
     {
+        if (m_MissionNow != null)
+            m_MissionNow.isEnd = true;
         while (m_Panels.Count > 0)
             m_Panels.Pop().Close();
         while (m_Pops.Count > 0)

@@ -107,15 +107,19 @@ public class InMissionTests
     }
 
     [Fact]
-    public void SkipMission_WatchesAnAdThenWinsWithoutAMedal()
+    public void SkipMission_WatchesAnAdThenWinsWithoutAMedal_AndEndsTheMission()
     {
-        Start();
+        Start(MissionName.m0);
         string s = Play.Do("call Window_Bag Btn_Setting", "call Window_Bag Btn_SkipMission", "look Window_CW", "call Window_CW Btn_CWYes", "look Window_Result");
         Assert.Contains("Watch a video to skip this level right away?", s);
         Assert.Contains("Btn_Next [button]", s);
         Assert.Equal(0, GameDataManager.Medal);
-        Assert.False(GameDataManager.GetSetttingData("MissionFinish3"));
-        Assert.True(GameDataManager.GetSetttingData("MissionUnLock4"));
+        Assert.False(GameDataManager.GetSetttingData("MissionFinish0"));
+        Assert.True(GameDataManager.GetSetttingData("MissionUnLock1"));
+        // Mission1's time-out and the back key no longer act under the result.
+        Assert.DoesNotContain("effect_failed", Play.Do("wait 16", "key Escape"));
+        Assert.True(Play.Window<Window_Result>(WindowName.Window_Result).m_ResultGos[0].activeSelf);
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
