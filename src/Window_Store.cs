@@ -174,7 +174,6 @@ public class Window_Store : WindowBase
                     {
                         GameDataManager.Gold++;
                         GameDataManager.AdCount++;
-                        WindowManager.Instance.OpenWindow<Window_Bag>(WindowName.Window_Bag).RefreshGoldCount();
                         WindowManager.Instance.OpenWindow<Window_Store>(WindowName.Window_Store).RefreshGoldCount();
                         UIRoot.Instance.RefreshGold();
                     }

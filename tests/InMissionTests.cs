@@ -197,6 +197,17 @@ public class InMissionTests
     }
 
     [Fact]
+    public void TipsWindow_StoreVideoGivesAGold_AndTheBagKeepsItsButtons()
+    {
+        Start();
+        string s = Play.Do("call Window_Bag Btn_Tip", "call Window_AlreadyBuyTip Btn_GoStore", "call Window_Store Btn_WatchAd",
+            "call Window_Store Btn_CloseWindow", "look Window_Bag");
+        Assert.Contains("Gold \"1\"", s);
+        Assert.Contains("Btn_Setting [button]", s);
+        Assert.Contains("TipText \"Hint\"", s);
+    }
+
+    [Fact]
     public void TipsWindow_GivesTipsFreeOnceAllAreBought()
     {
         Start(MissionName.m1);
