@@ -33,6 +33,7 @@ public class MissionManager
         if (m_MissionNow == null)
             return;
         m_MissionNow.Close();
+        m_MissionNow.gameObject.SetActive(false);
         Object.Destroy(m_MissionNow.gameObject);
         m_MissionNow = null;
     }

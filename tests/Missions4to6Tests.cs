@@ -62,12 +62,13 @@ public class Missions4to6Tests
     }
 
     [Fact]
-    public void Mission6_RunningOutOfPaperWithTheMosquitoFails()
+    public void Mission6_RunningOutOfPaperWithTheMosquitoFails_AndGoesHomeCleanly()
     {
         Start(MissionName.m5);
         string printed = Play.Do(Pulls(6).Append("wait 3").ToArray());
         Assert.Contains("[sound] effect_ManBellow", printed);
         Play.AssertFailed(printed);
         Assert.True(GameDataManager.GetCollectData("Collect14"));
+        Assert.DoesNotContain("[exception]", Play.Do("call Window_Result Btn_Other"));
     }
 }
