@@ -14,6 +14,7 @@ public class MissionManager
 
     private Stack<PanelBase> m_Panels = new Stack<PanelBase>();
     private HashSet<PanelBase> m_InitPanels = new HashSet<PanelBase>();
+    private HashSet<PopBase> m_InitPops = new HashSet<PopBase>();
     // Open pops, each with the bag item that opened it (null if none).
     private Stack<KeyValuePair<PopBase, string>> m_Pops = new Stack<KeyValuePair<PopBase, string>>();
 
@@ -60,7 +61,8 @@ public class MissionManager
     public void OpenBagPop(string itemName)
     {
         PopBase pop = m_MissionNow.transform.Find(itemName).GetComponent<PopBase>();
-        pop.Init(itemName);
+        if (m_InitPops.Add(pop))
+            pop.Init(itemName);
         m_Pops.Push(new KeyValuePair<PopBase, string>(pop, itemName));
         pop.Open();
     }

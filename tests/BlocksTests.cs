@@ -245,6 +245,19 @@ public class BlocksTests
     }
 
     [Fact]
+    public void LockFromABagItem_IsSetUpOnceHoweverOftenItOpens()
+    {
+        Start();
+        var prefab = Lock<LockRotateBase>(2).Set("m_MaxKey", 4).Set("m_Key", new[] { 0, 0 }).Set("m_MyKey", new[] { 1, 0 });
+        prefab.name = "Box";
+        LockRotateBase l = Put(prefab, false);
+        Give("Box");
+        Play.Do(Touch(0), Touch(0), Touch(0));
+        Assert.True(l.gameObject.activeSelf);
+        Assert.Equal(270f, l.m_Triggers[0].rectTransform.localEulerAngles.z, 1);
+    }
+
+    [Fact]
     public void LockMove_OpensWhenEveryBarIsInPlace()
     {
         Start();
