@@ -146,11 +146,13 @@ public class InMissionTests
     }
 
     [Fact]
-    public void Result_FailShowsItsAnimationAndSound()
+    public void Result_FailShowsItsAnimationAndSound_WithoutNextAfterAnEarlierWin()
     {
         Start();
+        Play.Do("call Mission4 Succ", "wait 1.5", "call Window_Result Btn_Restart", "wait 4");
         string s = Play.Do("call Mission4 DoFail Pause", "wait 2.5", "look Window_Result");
         Assert.Contains("[sound] effect_failed", s);
+        Assert.DoesNotContain("Btn_Next", s);
         Assert.Contains("FailAnim0", s);
         Assert.Contains("BlackLine", s);
         s = Play.Do("call Window_Result WhichFail 2", "look Window_Result");

@@ -399,7 +399,7 @@ public static partial class Prefabs
         w.m_CollectImage.gameObject.SetActive(false);
         w.m_ButtonText = new Text[4];
         w.m_ButtonText[0] = Label(Btn("Btn_Other", t, -160, -200, 260, 90));
-        w.m_NextGo = Btn("Btn_Next", t, 160, -200, 260, 90).gameObject;
+        w.m_NextGo = Btn("Btn_Next", ok.transform, 160, -450, 260, 90).gameObject;
         w.m_ButtonText[1] = Label(w.m_NextGo.GetComponent<Image>());
         w.m_NextGo.SetActive(false);
         w.m_ButtonText[2] = Label(Btn("Btn_Tip", t, -160, -320, 260, 90));
