@@ -254,7 +254,7 @@ public class ComponentsTests
         float a = top.color.a;
         Play.Do("wait 2");
         Assert.Equal((1f, 0f), (a, top.color.a));
-        Play.Do("call Window_Bag Btn_Language");
+        Play.Do("call Window_Bag Btn_Setting", "call Window_Bag Btn_Language");
         onShow.SetActive(true);
         string shown = top.text;
         Play.Do("call Window_Bag Btn_Language", "call Window_Bag Btn_Language");

@@ -170,7 +170,7 @@ public class InMissionTests
         Assert.Contains("Window_Collect [Window_Collect]", s);
         s = Play.Do("call Window_Collect Btn_CloseCollect", "call Window_Result Btn_Tip", "look Layer_Mid");
         Assert.Contains("Window_AlreadyBuyTip [Window_AlreadyBuyTip]", s);
-        s = Play.Do("call Window_AlreadyBuyTip Btn_CloseWindow", "call Window_Result Btn_Next", "look Window_Difficulty");
+        s = Play.Do("call Window_AlreadyBuyTip OnClickNoButton", "call Window_Result Btn_Next", "look Window_Difficulty");
         Assert.Contains("Btn_StartMiddle [button]", s);
         s = Play.Do("call Window_Difficulty Btn_CloseWindow", "call Window_Result Btn_Restart", "look");
         Assert.Contains("TipCard", s);

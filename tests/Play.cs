@@ -1,8 +1,10 @@
 /* Test helpers: the game started once per process through the player's own scene, each test begun
-   from the start screen with fresh data, the way the game itself does it (BackToStart, deleting data),
-   and the player's command lines run as a player types them. */
+   from the start screen with fresh data (BackToStart, deleting data) and its windows made anew, as at a
+   first start, and the player's command lines run as a player types them. */
 using System;
+using System.Collections;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -11,7 +13,6 @@ using Xunit;
 public static class Play
 {
     static readonly string s_Save = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
-    static readonly WindowName[] s_Windows = (WindowName[])Enum.GetValues(typeof(WindowName));
 
     static Play()
     {
@@ -23,10 +24,12 @@ public static class Play
     {
         GameScene.Load(s_Save);
         GameManager.Instance.BackToStart();
-        foreach (WindowName name in s_Windows)
-            if (name != WindowName.Window_Start)
-                WindowManager.Instance.CloseWindow(name);
         WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start).Btn_DeleteData();
+        // The windows made anew, as at a first start.
+        var windows = (IDictionary)typeof(WindowManager).GetField("m_Windows", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(WindowManager.Instance);
+        foreach (WindowBase window in windows.Values)
+            UnityEngine.Object.Destroy(window.gameObject);
+        windows.Clear();
         GameManager.Instance.BackToStart();
         LanguageManager.Instance.GetLanguageInfo();
         GameDataManager.GamePause(1, true);

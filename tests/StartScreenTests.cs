@@ -62,10 +62,11 @@ public class StartScreenTests
         Play.Fresh();
         PassFirstMission();
         string printed = Play.Do("call Window_Start Btn_DifficultySelect 0", "look Window_Difficulty",
-            "click Window_Difficulty/Btn_StartDifficult", "call Window_Difficulty Btn_StartMiddle");
+            "click Window_Difficulty/Btn_StartDifficult", "call Window_Difficulty Btn_StartDifficult", "call Window_Difficulty Btn_StartMiddle");
         Assert.Equal(1f, Play.Window<Window_Difficulty>(WindowName.Window_Difficulty).m_Pass[0].color.a);
         Assert.Contains("Btn_StartDifficult [button, disabled, not touchable]", printed);
         Assert.Contains("blocked by Layer_Mid/Window_Difficulty/Panel", printed);
+        Assert.Contains("Btn_StartDifficult is not interactable: nothing to press", printed);
         Assert.Equal(MissionName.m1, MissionManager.Instance.m_MissionNow.m_MissionName);
     }
 
@@ -173,8 +174,10 @@ public class StartScreenTests
     public void BuyAllTips_UnpaidBuysNothing_AndRestoreFails()
     {
         Play.Fresh();
-        string printed = Play.Do("call Window_Start Btn_Shop", "look Window_CW", "call Window_CW Btn_CWYes",
-            "call Window_Start Btn_ReturnBuy", "look Window_CW");
+        string printed = Play.Do("call Window_Start Btn_Shop", "look Window_CW", "call Window_CW Btn_CWYes");
+        // Init hides the restore button; its handler is run as the button would.
+        Start.Btn_ReturnBuy();
+        printed += Play.Do("look Window_CW");
         Assert.Contains("CWContent \"Unlock all hints for ¥12.00?\"", printed);
         Assert.Contains("CWContent \"Restore failed\"", printed);
         Assert.False(GameDataManager.GetSetttingData("BuyAllTips"));
@@ -189,7 +192,8 @@ public class StartScreenTests
         {
             Play.Do("call Window_Start Btn_Shop", "call Window_CW Btn_CWYes");
             Assert.True(GameDataManager.GetSetttingData("BuyAllTips"));
-            Assert.Contains("CWContent \"Purchases restored\"", Play.Do("call Window_Start Btn_ReturnBuy", "look Window_CW"));
+            Start.Btn_ReturnBuy();
+            Assert.Contains("CWContent \"Purchases restored\"", Play.Do("look Window_CW"));
         }
         finally { BillingService.Paid = false; }
     }

@@ -49,6 +49,7 @@ public static class Commands
     const string HelpText =
 @"Commands (after each one the game runs 0.2 s):
   call <Component|path> <Method> [args]   a button's wired onClick: a public method of the front-most active component
+                                           (refused when its object's button of that name is hidden or can't be touched)
                                            (arrays comma-separated, objects by path, an Action a name printed as [callback] <name>)
   click|down|up <path>                     touch the centre of an object (lands on the front-most raycast target)
   drag <path> <dx> <dy>                    press at its centre and drag by (dx, dy) screen pixels (y up)
@@ -159,6 +160,7 @@ case-insensitive, '(Clone)' optional, Name#1 for the second of same-named siblin
             {
                 var values = ConvertArgs(m.GetParameters(), args);
                 if (values == null) continue;
+                CheckButton(targets[i].transform, name);
                 object result = m.Invoke(targets[i], values);
                 if (m.ReturnType != typeof(void) && result != null && !(result is WindowBase)) Out.WriteLine("-> " + result);
                 return;
@@ -166,6 +168,27 @@ case-insensitive, '(Clone)' optional, Name#1 for the second of same-named siblin
             throw new CommandError("wrong arguments; " + string.Join(" or ", methods.Select(Signature)));
         }
         throw new CommandError("no public method '" + name + "' on the active " + string.Join(", ", targets.Select(t => t.GetType().Name).Distinct()));
+    }
+
+    // The buttons under t named after the method: one must be there for a touch (shown, interactable,
+    // a raycast target), as the prefabs name a button after its handler.
+    static void CheckButton(Transform t, string name)
+    {
+        var buttons = WithHidden(t).Where(c => string.Equals(Plain(c.name), name, StringComparison.OrdinalIgnoreCase))
+            .Select(c => c.GetComponent<Button>()).Where(b => b != null).ToList();
+        if (buttons.Count == 0) return;
+        var b = buttons.FirstOrDefault(x => x.gameObject.activeInHierarchy && x.IsInteractable() && x.GetComponent<Graphic>().raycastTarget);
+        if (b != null) return;
+        b = buttons[0];
+        string why = !b.gameObject.activeInHierarchy ? "hidden" : !b.IsInteractable() ? "not interactable" : "not a raycast target";
+        throw new CommandError("the button " + PathOf(b.gameObject) + " is " + why + ": nothing to press");
+    }
+
+    static IEnumerable<Transform> WithHidden(Transform t)
+    {
+        yield return t;
+        for (int i = 0; i < t.childCount; i++)
+            foreach (var c in WithHidden(t.GetChild(i))) yield return c;
     }
 
     static bool IsA(Type t, string name)
