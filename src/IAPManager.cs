@@ -23,12 +23,12 @@ public class IAPManager
     public void BuyProduct(int id, Action<bool, IAPResult> callback)
     {
         IAPItem item = GetIAPItemByID(id);
-        BillingService.Purchase(item.m_ProductId, isSucc => callback(isSucc, new IAPResult(item)));
+        BillingService.Purchase(item.m_ProductId, isSucc => callback(isSucc, new IAPResult()));
     }
 
     public void RestoreTransaction(Action<bool, IAPResult> callback)
     {
-        BillingService.Restore(isSucc => callback(isSucc, new IAPResult(null)));
+        BillingService.Restore(isSucc => callback(isSucc, new IAPResult()));
     }
 }
 
@@ -48,14 +48,8 @@ public class IAPItem
 }
 
 /// <summary>
-/// The answer to a purchase: the product it was for.
+/// The answer to a purchase, handed on with its success.
 /// </summary>
 public class IAPResult
 {
-    public IAPItem m_Item;
-
-    public IAPResult(IAPItem item)
-    {
-        m_Item = item;
-    }
 }

@@ -1,5 +1,5 @@
 /*
- * Base of the puzzle locks. A lock is a pop: opened from a bag item, Init keeps that item's name.
+ * Base of the puzzle locks. A lock is a pop, opened from a bag item.
  * Each trigger's button calls Btn_TriggerClick, which the locks override; LockOpen marks the lock
  * solved and closes it.
  */
@@ -12,15 +12,6 @@ public class LockBase : PopBase
     protected string m_BagItemName;
 
     public bool m_LockOpend { get; private set; }
-
-    public override void Init(params string[] itemName)
-    {
-        base.Init(itemName);
-        if (itemName.Length > 0)
-        {
-            m_BagItemName = itemName[0];
-        }
-    }
 
     public virtual void Btn_TriggerClick(int index)
     {

@@ -36,7 +36,6 @@ public class UIRoot : MonoBehaviour
         m_TopTween = DOTween.Sequence().Insert(1.5f, m_TopText.DOFade(0, 0.5f)).SetUpdate(true);
     }
 
-    // Both callers pass false; the flag's meaning is not known.
     public void CloseLoading(bool flag)
     {
         m_LoadingBg.raycastTarget = false;

@@ -1,7 +1,7 @@
 /* Part of the player stand-in: the mission prefabs' builders, registered by prefab name
    ("Mission1".."Mission24"). Each mission's builder is a `public static GameObject MissionN()` of this
-   partial class, in a file of its own (e.g. Mission1Prefab.cs); Prefabs.RegisterAll hands each one's
-   prefab to the "prefabs" bundle. */
+   partial class, three to a file (Missions1to3.cs .. Missions22to24.cs); Prefabs.RegisterAll hands
+   each one's prefab to the "prefabs" bundle. */
 using System;
 using System.Collections.Generic;
 using System.Linq;
