@@ -174,7 +174,7 @@ case-insensitive, '(Clone)' optional, Name#1 for the second of same-named siblin
     // a raycast target), as the prefabs name a button after its handler.
     static void CheckButton(Transform t, string name)
     {
-        var buttons = WithHidden(t).Where(c => string.Equals(Plain(c.name), name, StringComparison.OrdinalIgnoreCase))
+        var buttons = Tree(t, true).Where(c => string.Equals(Plain(c.name), name, StringComparison.OrdinalIgnoreCase))
             .Select(c => c.GetComponent<Button>()).Where(b => b != null).ToList();
         if (buttons.Count == 0) return;
         var b = buttons.FirstOrDefault(x => x.gameObject.activeInHierarchy && x.IsInteractable() && x.GetComponent<Graphic>().raycastTarget);
@@ -182,13 +182,6 @@ case-insensitive, '(Clone)' optional, Name#1 for the second of same-named siblin
         b = buttons[0];
         string why = !b.gameObject.activeInHierarchy ? "hidden" : !b.IsInteractable() ? "not interactable" : "not a raycast target";
         throw new CommandError("the button " + PathOf(b.gameObject) + " is " + why + ": nothing to press");
-    }
-
-    static IEnumerable<Transform> WithHidden(Transform t)
-    {
-        yield return t;
-        for (int i = 0; i < t.childCount; i++)
-            foreach (var c in WithHidden(t.GetChild(i))) yield return c;
     }
 
     static bool IsA(Type t, string name)
@@ -280,12 +273,13 @@ case-insensitive, '(Clone)' optional, Name#1 for the second of same-named siblin
         foreach (var t in Tree(GameScene.Canvas.transform)) yield return t;
     }
 
-    static IEnumerable<Transform> Tree(Transform t)
+    // t and the objects under it, the active ones (or all, with hidden).
+    static IEnumerable<Transform> Tree(Transform t, bool hidden = false)
     {
-        if (!t.gameObject.activeInHierarchy) yield break;
+        if (!hidden && !t.gameObject.activeInHierarchy) yield break;
         yield return t;
         for (int i = 0; i < t.childCount; i++)
-            foreach (var c in Tree(t.GetChild(i))) yield return c;
+            foreach (var c in Tree(t.GetChild(i), hidden)) yield return c;
     }
 
     static string Plain(string name) => name.EndsWith("(Clone)") ? name.Substring(0, name.Length - 7) : name;
