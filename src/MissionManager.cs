@@ -13,8 +13,8 @@ public class MissionManager
     public MissionBase m_MissionNow;
 
     private Stack<PanelBase> m_Panels = new Stack<PanelBase>();
-    private HashSet<PanelBase> m_InitPanels = new HashSet<PanelBase>();
-    private HashSet<PopBase> m_InitPops = new HashSet<PopBase>();
+    // The panels and bag pops given Init (once each).
+    private HashSet<MonoBehaviour> m_Inited = new HashSet<MonoBehaviour>();
     // Open pops, each with the bag item that opened it (null if none).
     private Stack<KeyValuePair<PopBase, string>> m_Pops = new Stack<KeyValuePair<PopBase, string>>();
 
@@ -41,7 +41,7 @@ public class MissionManager
 
     public void OpenPanel(PanelBase panel)
     {
-        if (m_InitPanels.Add(panel))
+        if (m_Inited.Add(panel))
             panel.Init();
         m_Panels.Push(panel);
         panel.Open();
@@ -61,7 +61,7 @@ public class MissionManager
     public void OpenBagPop(string itemName)
     {
         PopBase pop = m_MissionNow.transform.Find(itemName).GetComponent<PopBase>();
-        if (m_InitPops.Add(pop))
+        if (m_Inited.Add(pop))
             pop.Init(itemName);
         m_Pops.Push(new KeyValuePair<PopBase, string>(pop, itemName));
         pop.Open();
