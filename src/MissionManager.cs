@@ -79,7 +79,10 @@ public class MissionManager
     public void ClearAll()
     {
         if (m_MissionNow != null)
+        {
             m_MissionNow.isEnd = true;
+            m_MissionNow.isRun = false;
+        }
         while (m_Panels.Count > 0)
             m_Panels.Pop().Close();
         while (m_Pops.Count > 0)

@@ -116,8 +116,10 @@ public class InMissionTests
         Assert.Equal(0, GameDataManager.Medal);
         Assert.False(GameDataManager.GetSetttingData("MissionFinish0"));
         Assert.True(GameDataManager.GetSetttingData("MissionUnLock1"));
-        // Mission1's time-out and the back key no longer act under the result.
-        Assert.DoesNotContain("effect_failed", Play.Do("wait 16", "key Escape"));
+        // Mission1's play, its time-out and the back key no longer act under the result.
+        string under = Play.Do("wait 16", "key Escape");
+        Assert.DoesNotContain("effect_failed", under);
+        Assert.DoesNotContain("effect_SleepYawn", under);
         Assert.True(Play.Window<Window_Result>(WindowName.Window_Result).m_ResultGos[0].activeSelf);
         Assert.Equal(1f, Time.timeScale);
     }
