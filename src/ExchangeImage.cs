@@ -15,6 +15,11 @@ public class ExchangeImage : MonoBehaviour {
     public float fingerTimer = 2;
     [Header("短循环时间")]
     public float ShortTimer = 0.3f;
+    private float m_FingerTime, m_ShortTime;//配置的间隔时间
+    void Awake () {
+        m_FingerTime = fingerTimer;
+        m_ShortTime = ShortTimer;
+    }
     // Update is called once per frame
     void Update () {
         switch (gameAnimType)//控制动画类型
@@ -33,10 +38,11 @@ public class ExchangeImage : MonoBehaviour {
                             play[ChangeNumber].SetActive(false);//取消上一张图片激活状态
                             ChangeNumber++;//下一张图片
                             play[ChangeNumber].SetActive(true);//激活当前图片
-                            fingerTimer = 2;//计时重启
+                            fingerTimer = m_FingerTime;//计时重启
                         }
                         else
                         {
+                            isPlay = false;//播放一次后停止
                             UseEvents.Invoke();//播放完毕执行内容
                         }
                         
@@ -64,7 +70,7 @@ public class ExchangeImage : MonoBehaviour {
                             play[1].SetActive(true);//激活第一张图片
                             ChangeNumber = 0;//防止执行多次
                         }
-                        ShortTimer = 0.3f;//计时重启
+                        ShortTimer = m_ShortTime;//计时重启
                     }
                 }
                 break;

@@ -98,10 +98,10 @@ public class Mission12 : MissionBase
         {
             return;
         }
-        isRun = false;
 
         if (Item.Index == 0)
         {
+            isRun = false;
             Gun.rectTransform.DOPunchAnchorPos(new Vector2(Gun.rectTransform.anchoredPosition.x,Gun.rectTransform.anchoredPosition.y+ 400), 1, 1);
 
             if (!IsMouthOpen)

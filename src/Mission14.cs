@@ -153,6 +153,7 @@ public class Mission14 : MissionBase
             ZombieRotate -= 1;
             CoroutineManager.Instance.DelayStart(1f, () =>
             {                                          
+                if (isEnd) return;
                 for (int i = 0; i < Zombie.Length; i++)
                 {
                     if (ZombieState == false)

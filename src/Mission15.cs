@@ -49,6 +49,8 @@ public class Mission15 : MissionBase
     int[] ZombieArray2 = new int[15];
     int[] PlayerArray = new int[15];
     int[] PlayerArray2 = new int[15];
+    //已记录的僵尸和玩家行动次数
+    int m_ZombieIndex, m_PlayerIndex;
 
     void Start()
     {
@@ -208,6 +210,7 @@ public class Mission15 : MissionBase
             ZombieRotate--;
             CoroutineManager.Instance.DelayStart(1, () =>
             {
+                if (isEnd) return;
                 for (int i = 0; i < Zombie.Length; i++)
                 {
                     if (ZombieDirection == 1)
@@ -235,10 +238,11 @@ public class Mission15 : MissionBase
     }
     void ZombieAction(int Direction, int State)
     {
-        int ZombieIndex = 0;
-        ZombieArray[ZombieIndex++] = Direction;
-        int ZombieIndex2 = 0;
-        ZombieArray2[ZombieIndex2++] = State;
+        if (m_ZombieIndex < ZombieArray.Length)
+        {
+            ZombieArray[m_ZombieIndex] = Direction;
+            ZombieArray2[m_ZombieIndex++] = State;
+        }
 
         for (int i = 0; i < ZombieArray.Length; i++)
         {
@@ -250,10 +254,11 @@ public class Mission15 : MissionBase
 
     void PlayerAction(int Direction, int State)
     {
-        int ZombieIndex = 0;
-        PlayerArray[ZombieIndex++] = Direction;
-        int ZombieIndex2 = 0;
-        PlayerArray2[ZombieIndex2++] = State;
+        if (m_PlayerIndex < PlayerArray.Length)
+        {
+            PlayerArray[m_PlayerIndex] = Direction;
+            PlayerArray2[m_PlayerIndex++] = State;
+        }
 
         for (int i = 0; i < ZombieArray.Length; i++)
         {

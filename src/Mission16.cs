@@ -121,6 +121,7 @@ public class Mission16 : MissionBase
 
     public void ClickItem()
     {
+        if (!IsRun) { return; }
         if (MomNeed[0].sprite == Items[MoveIndex].sprite && Items[MoveIndex].isActiveAndEnabled == true)
         {
             Items[MoveIndex].gameObject.SetActive(false);

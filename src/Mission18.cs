@@ -155,6 +155,7 @@ public class Mission18 : MissionBase
 
     public void ClickItem()
     {
+        if (!IsRun) { return; }
         if (ShelvesIndex == 0)
         {
             ItemGroup[MoveIndex].gameObject.SetActive(false);

@@ -96,6 +96,7 @@ public class Mission2 : MissionBase
         if (isAnim)
             return;
         Mouth.Play();
+        isAnim = true;
         CoroutineManager.Instance.DelayStart(0.5f, delegate ()
         {
             isAnim = false;
@@ -116,6 +117,7 @@ public class Mission2 : MissionBase
                 return;
             Quilt.Play();
             SoundManager.Instance.PlayEffect(SoundName.effect_Cloth);
+            isAnim = true;
             CoroutineManager.Instance.DelayStart(1f, delegate ()
             {
                 isAnim = false;

@@ -76,15 +76,6 @@ public class Mission21 : MissionBase
              GirlHeadTime = 2f;
            
         }
-        if (GirlHeadTime > 0f)
-        {
-            GirlHeadTime -= Time.deltaTime;
-        }
-        else
-        {
-            GirlHeadMove();
-            GirlHeadTime = 2f;
-        }
         if (GirlWaitTime > 0f)
         {
             GirlWaitTime -= Time.deltaTime;

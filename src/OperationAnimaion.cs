@@ -44,6 +44,7 @@ public class OperationAnimaion : OperationBase, IPointerClickHandler
         m_Tweener = DOTween.Sequence().SetAutoKill(false).Pause();
         for (int i = 0; i < m_AnimInfos.Length; i++)
         {
+            int index = i;//完成回调对应各自的动画
             switch (m_AnimInfos[i].m_AnimType)
             {
                 case AnimType.Move:
@@ -132,16 +133,6 @@ delegate
             m_CanvasGroupShow[i].DOComplete();
             m_CanvasGroupShow[i].DOFade(1, 1);
         }
-        Window_Bag window_Bag = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
-        for (int i = 0; i < m_GetItemNames.Length; i++)
-        {
-            window_Bag.GetItem(GameDataManager.GetItemInfo(m_GetItemNames[i]), true);
-        }
-        for (int i = 0; i < m_DeleteItemNames.Length; i++)
-        {
-            window_Bag.DeleteItem(m_DeleteItemNames[i]);
-        }
-
         if (m_EventTriggerCompleteTween != null)
         {
             m_EventTriggerCompleteTween.Invoke();

@@ -11,6 +11,7 @@ public class OperationItem : OperationBase, IPointerClickHandler
             if (!GameDataManager.GetOperation(m_Condition))
             {
                 MissionManager.Instance.m_MissionNow.SendMessage("DoFail", m_OperationName);
+                return;
             }
         }
         //如果需要选中物品

@@ -74,7 +74,7 @@ public class UIAnim : MonoBehaviour
     /// </summary>
     public void RunStop()
     {
-        m_RectTransform.DOPause();
+        m_RectTransform.DOKill();
         m_PlayFrame.Stop();
     }
 }

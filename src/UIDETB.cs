@@ -190,9 +190,9 @@ public class UIDETB : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         {
             if (RectTransformUtility.ScreenPointToLocalPointInRectangle(m_trans, Input.mousePosition, m_canvas.worldCamera, out m_endPos))
             {
-                DrawDiamond(m_endPos);
+                m_DrawShapeMethod(m_endPos);
                 Vector2 Mid = (m_startPos + m_endPos) / 2.0f;
-                DrawDiamond(Mid);
+                m_DrawShapeMethod(Mid);
             }
             m_startPos = m_endPos;
         }
@@ -212,7 +212,7 @@ public class UIDETB : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         for (int i = -m_radius; i <= m_radius; i++)
         {
             int x = centerX + i;
-            if (x > m_nowTex.width)
+            if (x >= m_nowTex.width)
             {
                 break;
             }
@@ -228,7 +228,7 @@ public class UIDETB : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
                     continue;
                 }
                 int y = centerY + j;
-                if (y > m_nowTex.height)
+                if (y >= m_nowTex.height)
                 {
                     break;
                 }
@@ -255,7 +255,7 @@ public class UIDETB : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         {
             for (int j = centerY - m_radius; j <= centerY + m_radius; j++)
             {
-                if (i > m_nowTex.width || j > m_nowTex.height)
+                if (i >= m_nowTex.width || j >= m_nowTex.height)
                 {
                     break;
                 }

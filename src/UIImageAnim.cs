@@ -82,9 +82,9 @@ public class UIImageAnim : MonoBehaviour
 	
     public void RunStop()
     {
-        // DOPause pauses the tweens on the rect, so a running CatRun does not reach OnComplete and
-        // its callback does not run yet.
-        m_RectTransform.DOPause();
+        // DOKill ends the tweens on the rect, so a running CatRun does not reach OnComplete and
+        // its callback does not run.
+        m_RectTransform.DOKill();
         m_PlayFrame.Stop();
     }
 }

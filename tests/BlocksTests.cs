@@ -184,13 +184,14 @@ public class BlocksTests
         Put(Op<OperationGet>("Shelf", -150).Set("m_OperationName", "TakeKey").Set("m_GetItemNames", new[] { "Key" }));
         Put(Op<OperationItem>("Chest", 0).Set("m_Condition", "TakeKey").Set("m_OperationName", "OpenChest").Set("m_NeedSelectItemName", "Key")
             .Set("m_DeleteItemNames", new[] { "Key" }).Set("m_GetItemNames", new[] { "Rod" }));
-        Put(Op<OperationItem>("Trap", 150).Set("m_Condition", "OpenTrapDoor"));
+        Put(Op<OperationItem>("Trap", 150).Set("m_Condition", "OpenTrapDoor").Set("m_OperationName", "PassTrap").Set("m_GetItemNames", new[] { "Note" }));
         Play.Do("click Shelf", "wait 0.6", Touch(0), "click Chest", "wait 0.6");
         Assert.True(GameDataManager.GetOperation("TakeKey") && GameDataManager.GetOperation("OpenChest"));
         Assert.True(!Bag.ConatinsItem("Key") && Bag.ConatinsItem("Rod"));
         Assert.False(UIRoot.Instance.m_LoadingBg.raycastTarget);
-        Play.Do("click Trap");
+        Play.Do("click Trap", "wait 0.6");
         Assert.True(UIRoot.Instance.m_LoadingBg.raycastTarget);
+        Assert.False(GameDataManager.GetOperation("PassTrap") || Bag.ConatinsItem("Note"));
     }
 
     [Fact]
@@ -201,15 +202,24 @@ public class BlocksTests
         Image box = Img("Box", op.transform, 0, 0, 80, 80);
         Vector3[] to = { new Vector3(100, 0), new Vector3(0, 0, 30), new Vector3(0, 0, 90), new Vector3(100, 0), Vector3.zero };
         op.m_AnimInfos = Arr(5, i => new AnimationInfo { m_AnimType = (AnimType)i, m_Trans = box.rectTransform, m_Image = box, m_Value = to[i], m_Delay = i * 0.5f, m_Time = 0.5f });
+        op.m_AnimInfos[0].m_Delay = 0.8f; // the move ends after the punch
+        op.m_GetItemNames = new[] { "Rod" };
         GameObject moved = Marker(), done = Marker();
         (op.m_AnimInfos[0].m_CallBack = new EventTrigger()).AddPersistentListener(moved, "SetActive", true);
         (op.m_EventTriggerCompleteTween = new EventTrigger()).AddPersistentListener(done, "SetActive", true);
         box = Put(op).m_AnimInfos[4].m_Image;
-        string s = Play.Do("click Drawer", "wait 0.5");
+        string s = Play.Do("click Drawer");
+        while (!s.Contains("PunchRotate On"))
+            s += Play.Do("wait 0.05");
+        Assert.False(moved.activeSelf);
+        s += Play.Do("wait 0.5");
         Assert.True(moved.activeSelf && !done.activeSelf);
-        Assert.Matches("(?s)Move On.*PunchRotate On.*Rotate On.*Jump On.*Fade On", s + Play.Do("wait 2.2"));
+        Assert.Matches("(?s)PunchRotate On.*Move On.*Rotate On.*Jump On.*Fade On", s + Play.Do("wait 1.6"));
         Assert.Equal(90f, box.rectTransform.localEulerAngles.z, 1);
         Assert.True(box.rectTransform.anchoredPosition.x == 100f && box.color.a == 0f && done.activeSelf);
+        // The item came once, with the touch.
+        Bag.DeleteItem("Rod");
+        Assert.False(Bag.ConatinsItem("Rod"));
     }
 
     [Fact]

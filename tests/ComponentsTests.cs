@@ -174,8 +174,8 @@ public class ComponentsTests
         Assert.True(ex.play[1].activeSelf && !ex.play[0].activeSelf);
         Play.Do("wait 2");
         Assert.True(ex.play[2].activeSelf && ended == 0);
-        Play.Do("wait 2");
-        Assert.NotEqual(0, ended);
+        Play.Do("wait 2.5");
+        Assert.Equal(1, ended);
         ex.StopAnim();
         var loop = Node("Loop", m, 0, 0, 10, 10).AddComponent<ExchangeImage>();
         loop.play = ex.play;
@@ -185,6 +185,24 @@ public class ComponentsTests
         Assert.True(ex.play[0].activeSelf && !ex.play[1].activeSelf);
         Play.Do("wait 0.3");
         Assert.True(ex.play[1].activeSelf && !ex.play[0].activeSelf);
+    }
+
+    [Fact]
+    public void UIDETB_ScratchesAsItsChosenShapeWhileHeld()
+    {
+        Transform m = Stage();
+        var card = Node("Card", m, 0, 0, 40, 40, typeof(RawImage), typeof(UIDETB));
+        card.GetComponent<RawImage>().texture = ScratchTexture();
+        var d = card.GetComponent<UIDETB>();
+        d.m_DrawShape = UIDETB.DrawShape.Circle;
+        d.m_EventTriggerBegin = new EventTrigger();
+        d.m_EventTriggerComplete = new EventTrigger();
+        Host.Frame();
+        Host.PointerDown(Host.ScreenCenter((RectTransform)card.transform));
+        Host.Frame();
+        // The brush (40 wide) covers the card's middle, not its corners.
+        Assert.True(d.m_nowTex.GetPixel(20, 20).a == 0f && d.m_nowTex.GetPixel(1, 1).a == 1f);
+        Host.PointerUp(Host.ScreenCenter((RectTransform)card.transform));
     }
 
     [Fact]

@@ -56,4 +56,17 @@ public class Missions10to12Tests
         Assert.True(Result.m_ResultGos[1].activeSelf);
         Assert.Equal("Man_FaceCream", ((Mission12)MissionManager.Instance.m_MissionNow).Man.sprite.name);
     }
+
+    [Fact]
+    public void Mission12_HoldingTheGunWhileASecondFingerTapsHisMouthStillExplodesIt()
+    {
+        Play.Fresh();
+        GameManager.Instance.StartMission(MissionName.m11);
+        Play.Do("wait 4", "down Gun", "wait 0.15");
+        // The second finger's press and release on his mouth.
+        var mouth = ((Mission12)MissionManager.Instance.m_MissionNow).Mouth.GetComponent<MPointClick>();
+        mouth.OnPointerDown(null);
+        mouth.OnPointerUp(null);
+        Assert.Contains("[sound] effect_Explosion", Play.Do("wait 5.5", "up Gun"));
+    }
 }

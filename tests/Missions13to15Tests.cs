@@ -92,6 +92,45 @@ public class Missions13to15Tests
         Play.AssertWon(15);
     }
 
+    // Plays Mission15 copying each zombie move (its way and, with two fingers, its kind) once it is
+    // made, all but the first when `skipFirst`; whether achievement 9 (copycat) was won.
+    static bool Copy(bool skipFirst)
+    {
+        Play.Fresh();
+        GameManager.Instance.StartMission(MissionName.m14);
+        var m = MissionManager.Instance.m_MissionNow;
+        System.Reflection.FieldInfo Field(string name) => typeof(Mission15).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        Field("rm").SetValue(m, new System.Random(1)); // the zombies' draws fixed, so that a run repeats
+        int[] dirs = (int[])Field("ZombieArray").GetValue(m), kinds = (int[])Field("ZombieArray2").GetValue(m);
+        int made = 0;
+        Play.Do("wait 4");
+        for (float t = 0; t < 60 && Mathf.Abs(X("Man")) < 355; t += 0.2f)
+        {
+            if (!Play.Do("wait 0.2").Contains("僵尸行动") || made++ == 0 && skipFirst)
+                continue;
+            int dir = dirs[made - 1];
+            if (kinds[made - 1] == 0)
+                Play.Do(Step(15, dir));
+            else
+            {
+                // Two fingers walk him backwards: he first faces away from the way to go.
+                if (Part("Man").localScale.x > 0 != (dir == 1))
+                    Play.Do($"click Key{1 - dir}", "wait 0.2");
+                Play.Do("touches 2", "click Key0", "wait 0.2", "touches 0");
+            }
+        }
+        Play.Do("wait 1.6");
+        Play.AssertWon(15);
+        return GameDataManager.GetCollectData("Collect9");
+    }
+
+    [Fact]
+    public void Mission15_CopyingEveryZombieMoveWinsAchievement9()
+    {
+        Assert.False(Copy(true));
+        Assert.True(Copy(false));
+    }
+
     [Fact]
     public void Mission15_WalkingIntoAZombieFailsWithTheFailAnimation()
     {

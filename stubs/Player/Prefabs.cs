@@ -97,7 +97,7 @@ public static partial class Prefabs
     }
 
     // The scratch card's picture: opaque pixels, small enough that one touch at its centre clears it.
-    static Texture2D ScratchTexture()
+    public static Texture2D ScratchTexture()
     {
         var tex = new Texture2D(40, 40, TextureFormat.RGBA32, false);
         tex.name = "Scratch";
