@@ -62,7 +62,7 @@ public class LockJigsawBase : LockBase
             {
                 continue;
             }
-            if ((trans.anchoredPosition - m_TargetItems[i].GetComponent<RectTransform>().anchoredPosition).sqrMagnitude <
+            if (m_DragItems[i] == Item && (trans.anchoredPosition - m_TargetItems[i].GetComponent<RectTransform>().anchoredPosition).sqrMagnitude <
                 trans.sizeDelta.sqrMagnitude * 0.125f)
             {
                 trans.anchoredPosition = m_TargetItems[i].GetComponent<RectTransform>().anchoredPosition;

@@ -32,7 +32,8 @@ public class LockKlotskiBase : LockBase
             }
             for (int j = 1; j < m_AllItems[i].m_SizeY; j++)
             {
-                m_CheckBoard[m_AllItems[i].m_PosX, m_AllItems[i].m_PosY + j] = 1;
+                for (int k = 0; k < m_AllItems[i].m_SizeX; k++)
+                    m_CheckBoard[m_AllItems[i].m_PosX + k, m_AllItems[i].m_PosY + j] = 1;
             }
         }
     }
@@ -42,6 +43,15 @@ public class LockKlotskiBase : LockBase
         {
             LockOpen();
         }
+    }
+    // 区域内是否有格子被占用
+    bool IsBlocked(int x, int y, int sizeX, int sizeY)
+    {
+        for (int i = x; i < x + sizeX; i++)
+            for (int j = y; j < y + sizeY; j++)
+                if (m_CheckBoard[i, j] == 1)
+                    return true;
+        return false;
     }
     RectTransform m_trans;
     Vector2 m_regionPos;
@@ -58,7 +68,7 @@ public class LockKlotskiBase : LockBase
             int max = Item.m_PosX;
             for (int i = Item.m_PosX - 1; i >= 0; i--)
             {
-                if (m_CheckBoard[i, Item.m_PosY] == 1)
+                if (IsBlocked(i, Item.m_PosY, 1, Item.m_SizeY))
                 {
                     break;
                 }
@@ -69,7 +79,7 @@ public class LockKlotskiBase : LockBase
             }
             for (int i = Item.m_PosX + Item.m_SizeX; i < m_CheckBoard.GetLength(0); i++)
             {
-                if (m_CheckBoard[i, Item.m_PosY] == 1)
+                if (IsBlocked(i, Item.m_PosY, 1, Item.m_SizeY))
                 {
                     break;
                 }
@@ -88,7 +98,7 @@ public class LockKlotskiBase : LockBase
             int max = Item.m_PosY;
             for (int i = Item.m_PosY - 1; i >= 0; i--)
             {
-                if (m_CheckBoard[Item.m_PosX, i] == 1)
+                if (IsBlocked(Item.m_PosX, i, Item.m_SizeX, 1))
                 {
                     break;
                 }
@@ -99,7 +109,7 @@ public class LockKlotskiBase : LockBase
             }
             for (int i = Item.m_PosY + Item.m_SizeY; i < m_CheckBoard.GetLength(1); i++)
             {
-                if (m_CheckBoard[Item.m_PosX, i] == 1)
+                if (IsBlocked(Item.m_PosX, i, Item.m_SizeX, 1))
                 {
                     break;
                 }
@@ -159,12 +169,14 @@ public class LockKlotskiBase : LockBase
             // 矫正数组数据
             for (int i = 0; i < Item.m_SizeX; i++)
             {
-                m_CheckBoard[Item.m_PosX + i, Item.m_PosY] = 0;
+                for (int j = 0; j < Item.m_SizeY; j++)
+                    m_CheckBoard[Item.m_PosX + i, Item.m_PosY + j] = 0;
             }
             Item.m_PosX += count;
             for (int i = 0; i < Item.m_SizeX; i++)
             {
-                m_CheckBoard[Item.m_PosX + i, Item.m_PosY] = 1;
+                for (int j = 0; j < Item.m_SizeY; j++)
+                    m_CheckBoard[Item.m_PosX + i, Item.m_PosY + j] = 1;
             }
         }
         // 垂直拖拽
@@ -193,12 +205,14 @@ public class LockKlotskiBase : LockBase
             // 矫正数组数据
             for (int i = 0; i < Item.m_SizeY; i++)
             {
-                m_CheckBoard[Item.m_PosX, Item.m_PosY + i] = 0;
+                for (int j = 0; j < Item.m_SizeX; j++)
+                    m_CheckBoard[Item.m_PosX + j, Item.m_PosY + i] = 0;
             }
             Item.m_PosY -= count;
             for (int i = 0; i < Item.m_SizeY; i++)
             {
-                m_CheckBoard[Item.m_PosX, Item.m_PosY + i] = 1;
+                for (int j = 0; j < Item.m_SizeX; j++)
+                    m_CheckBoard[Item.m_PosX + j, Item.m_PosY + i] = 1;
             }
         }
         else

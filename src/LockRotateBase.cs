@@ -16,7 +16,7 @@ public class LockRotateBase : LockBase
     public override void Init(params string[] itemName)
     {
         base.Init(itemName);
-        m_Power = 360 / m_MaxKey * m_Sign;
+        m_Power = 360f / m_MaxKey * m_Sign;
         m_Trans = new RectTransform[m_Triggers.Length];
         if (m_MyKey == null || m_MyKey.Length <= 0)
         {

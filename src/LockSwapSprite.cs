@@ -14,7 +14,7 @@ public class LockSwapSprite : LockBase
         base.Init(itemName);
         if (m_MyKey == null || m_MyKey.Length <= 0)
         {
-            m_MyKey = new int[m_Key.Length];
+            m_MyKey = new int[m_Triggers.Length];
         }
         for (int i = 0; i < m_Triggers.Length; i++)
         {

@@ -292,6 +292,11 @@ public class BlocksTests
         // Two far triggers only move the choice; swapping the last two puts 0 2 1 in order.
         var l = Lock<LockSwapSprite>(3).Set("m_Sprites", Sprs("A", "B", "C")).Set("m_MyKey", new[] { 0, 2, 1 }).Set("m_Key", new[] { "012" });
         AssertOpens(l, new[] { Move(0), Move(2) }, Move(1));
+        // Without a starting order, every trigger starts on the first sprite.
+        var plain = Put(Lock<LockSwapSprite>(3).Set("m_Sprites", Sprs("A", "B")).Set("m_Key", new[] { "010" }), false);
+        plain.Btn_Open();
+        Host.Frame();
+        Assert.Equal("AAA", string.Concat(System.Array.ConvertAll(plain.m_Triggers, t => t.sprite.name)));
     }
 
     [Fact]
@@ -308,14 +313,31 @@ public class BlocksTests
     }
 
     [Fact]
+    public void LockKlotski_ABlockHoldsAndFreesEveryCellItCovers()
+    {
+        Start();
+        // A 4 x 3 board: the 2 x 2 box (across, at 0 0) reaches column 2 once the bus (up and down, at
+        // 2 1) leaves its lower row; the posts at 1 2 and 0 2 go up only into cells the box leaves free.
+        var l = Lock<LockKlotskiBase>(4).Set("m_SizeX", 4).Set("m_SizeY", 3).Set("m_GridSize", 100).Set("m_TargetX", 2);
+        string[] names = { "Box", "Bus", "Post", "Pole" };
+        int[,] at = { { 0, 0, 2 }, { 2, 1, 1 }, { 1, 2, 1 }, { 0, 2, 1 } };
+        var items = Arr(4, i => l.m_Triggers[i].gameObject.AddComponent<LockKlotskiDragItem>()
+            .Set("m_PosX", at[i, 0]).Set("m_PosY", at[i, 1]).Set("m_SizeX", at[i, 2]).Set("m_SizeY", at[i, 2]).Set("m_MoveType", i == 0 ? 0 : 1));
+        for (int i = 0; i < 4; i++) items[i].name = names[i];
+        l.m_TargetItem = items[0];
+        l = AssertOpens(l, new[] { "drag Box 200 0", "drag Post 0 100" }, "drag Bus 0 -100", "drag Box 100 0", "drag Pole 0 100", "drag Box 100 0");
+        Assert.True(l.m_Triggers[2].GetComponent<LockKlotskiDragItem>().m_PosY == 2 && l.m_Triggers[3].GetComponent<LockKlotskiDragItem>().m_PosY == 1);
+    }
+
+    [Fact]
     public void LockJigsaw_OpensWhenEveryPieceIsDroppedOnItsTarget()
     {
         Start();
         var l = Lock<LockJigsawBase>(0);
         l.m_TargetItems = Arr(4, i => Img("Target" + i, l.transform, i % 2 * 100 - 50, 150 - i / 2 * 100, 100, 100).gameObject.AddComponent<LockJigsawDragItem>());
         l.m_DragItems = Arr(4, i => Img("Piece" + i, l.transform, i * 120 - 180, -200, 100, 100, true).gameObject.AddComponent<LockJigsawDragItem>());
-        // A piece dropped away from every target goes back.
-        AssertOpens(l, new[] { "drag Piece0 0 100" }, "drag Piece0 130 350", "drag Piece1 110 350", "drag Piece2 -110 250", "drag Piece3 -130 250");
+        // A piece dropped away from every target, or on another piece's target, goes back.
+        AssertOpens(l, new[] { "drag Piece0 0 100", "drag Piece1 20 340", "wait 0.4" }, "drag Piece0 130 350", "drag Piece1 110 350", "drag Piece2 -110 250", "drag Piece3 -130 250");
     }
 
     [Fact]
