@@ -211,7 +211,7 @@ public class Window_AlreadyBuyTip : WindowBase
                     }
                     else
                     {
-                        m_BtnPreImage.gameObject.SetActive(true);
+                        m_BtnPreImage.gameObject.SetActive(false);
                         m_BtnNextImage.gameObject.SetActive(false);
                         firstBuyPanel.SetActive(false);
                     }
@@ -469,6 +469,8 @@ public class Window_AlreadyBuyTip : WindowBase
                 {
                     AdManager.Instance.ShowRewardAd((isSucceed) => {
 
+                        if (!isSucceed || !AdManager.Instance.IsRewardAdOk())
+                            nowIndex--;//没有解锁，停在最后一张
                         if (AdManager.Instance.IsRewardAdOk())
                         {
                             if (isSucceed)

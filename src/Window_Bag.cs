@@ -158,6 +158,7 @@ public class Window_Bag : WindowBase
         if (GameDataManager.Gold < 1000)
         {
             m_InfiniteGold.enabled = false;
+            m_Gold.enabled = true;
             m_Gold.text = GameDataManager.Gold.ToString();
         }
         else
@@ -284,7 +285,10 @@ public class Window_Bag : WindowBase
     {
         CloseBig();
         for (int i = 0; i < m_ItemList.Count; i++)
+        {
             m_ItemList[i].Clear();
+            m_ItemPool.Push(m_ItemList[i]);
+        }
         m_ItemList.Clear();
     }
 
@@ -337,7 +341,8 @@ public class Window_Bag : WindowBase
     {
         if (Item == m_SelectedItem)
             m_SelectedItem = null;
-        m_ItemList.Remove(Item);
+        if (!m_ItemList.Remove(Item))
+            return;
         Item.Clear();
         m_ItemPool.Push(Item);
     }
@@ -548,7 +553,7 @@ public class Window_Bag : WindowBase
                 break;
         }
         LanguageManager.Instance.GetLanguageInfo();
-        m_SettingBGText[0].text = LanguageManager.Instance.GetText("213");
+        m_SettingBGText[0].text = LanguageManager.Instance.GetText("214");
         m_SettingBGText[1].text = LanguageManager.Instance.GetText("211");
         m_SettingBGText[2].text = LanguageManager.Instance.GetText("215");
         m_SettingBGText[3].text = LanguageManager.Instance.GetText("216");

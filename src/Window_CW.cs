@@ -88,17 +88,19 @@ public class Window_CW : WindowBase
 		OpenCWYesNo();
 		m_YesCallback = delegate
 		{
-			if (GameDataManager.Gold >= 3)
+			if (GameDataManager.Gold >= Num)
 			{
 				YesCallBack();
 			}
 			else
 			{
+				m_CWContent.SetText(TextID.GoldNotEnough);
 				OpenCWYesNo();
 				m_YesCallback = delegate
 				{
 					WindowManager.Instance.OpenWindow<Window_Store>(WindowName.Window_Store);
 				};
+				Open();
 				Debug.Log("金币不足");
 			}
 		};

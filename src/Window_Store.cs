@@ -152,6 +152,7 @@ public class Window_Store : WindowBase
         else
         {
             m_InfiniteGold.enabled = false;
+            m_Gold.enabled = true;
             m_Gold.text = GameDataManager.Gold.ToString();
         }
     }

@@ -119,7 +119,7 @@ public class BlocksTests
     public void SplitItem_ItsBigIconSplitsIntoItsParts()
     {
         Start();
-        Bag.m_SplitInfos = new[] { new CSInfo { m_Part1Name = "Kit", m_CombiName = new[] { "Stick", "String" }, m_Destroy2 = false } };
+        Bag.m_SplitInfos = new[] { new CSInfo { m_Part1Name = "Kit", m_CombiName = new[] { "Stick", "String" } } };
         Give("Kit");
         Assert.Contains("Btn_BigIconClick <Kit>", Play.Do(Touch(0), "look Window_Bag"));
         Assert.DoesNotContain("Btn_BigIconClick", Play.Do("call Window_Bag Btn_BigIconClick", "look Window_Bag"));

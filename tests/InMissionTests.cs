@@ -254,7 +254,7 @@ public class InMissionTests
     {
         Start();
         bool skipped = false;
-        GameDataManager.Gold = 3;
+        GameDataManager.Gold = 5;
         Bag.ShowSkip(5, "SkipTest", () => skipped = true);
         string s = Play.Do("call Window_Bag Btn_Skip", "look Window_CW", "call Window_CW Btn_CWYes");
         Assert.Contains("Spend 5 coins", s);
@@ -262,14 +262,17 @@ public class InMissionTests
     }
 
     [Fact]
-    public void BagSkipButton_WithTooLittleGoldOnlyCloses()
+    public void BagSkipButton_WithTooLittleGoldSaysSoAndLeadsToTheStore()
     {
         Start();
         bool skipped = false;
+        GameDataManager.Gold = 4;
         Bag.ShowSkip(5, "SkipTest", () => skipped = true);
         string s = Play.Do("call Window_Bag Btn_Skip", "call Window_CW Btn_CWYes", "look Layer_Top");
         Assert.Contains("金币不足", s);
-        Assert.DoesNotContain("Window_CW", s);
+        Assert.Contains("CWContent \"Not enough coins\"", s);
+        Play.Do("call Window_CW Btn_CWYes");
+        Assert.True(Play.Window<Window_Store>(WindowName.Window_Store).gameObject.activeSelf);
         Assert.False(skipped);
     }
 

@@ -134,6 +134,8 @@ public class StartScreenTests
         string shown = Play.Do("call Window_Store Btn_WatchAd", "look Window_Store");
         Assert.Contains("InfiniteGold \"∞\"", shown);
         Assert.Equal(2, GameDataManager.AdCount);
+        // The count shows again once the gold is below 1000 (the data deleted).
+        Assert.Contains("Gold \"0\"", Play.Do("call Window_Store Btn_CloseWindow", "call Window_Start Btn_DeleteData", "call Window_Start Btn_TestBuy", "look Window_Store"));
     }
 
     [Fact]
