@@ -91,7 +91,6 @@ public class Guide : MonoBehaviour, IPointerClickHandler, IDragHandler, IEndDrag
         gameObject.SetActive(true);
 
         Vector2 FingerStart = Pos + new Vector2(-Radius, 0);
-        Vector2 FingerEnd = Pos + new Vector2(-Radius + 10.0f , 10.0f );
         m_FingerImage.color = Color.white;
         m_FingerTrans.anchoredPosition = FingerStart;
         m_GuideText.text = GuideText;

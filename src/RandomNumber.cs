@@ -1,5 +1,5 @@
 /*
- * Returns sum distinct random integers from min (inclusive) to max (exclusive), in the order they
+ * Returns count distinct random integers from min (inclusive) to max (exclusive), in the order they
  * were drawn.
  */
 using System.Collections;
@@ -8,22 +8,22 @@ using UnityEngine;
 public class RandomNumber : MonoBehaviour
 {
 
-    public static int[] getRandoms(int sum, int min, int max)
+    public static int[] getRandoms(int count, int min, int max)
     {
-        int[] arr = new int[sum];
-        int count = 0;
+        int[] arr = new int[count];
+        int filled = 0;
         Hashtable ht = new Hashtable();
         System.Random rand = new System.Random();
-        // This requires sum ≤ max − min, or no new value can ever be found and the loop never
+        // This requires count ≤ max − min, or no new value can ever be found and the loop never
         // ends.
-        while (ht.Count < sum)
+        while (ht.Count < count)
         {
-            int num = rand.Next(min, max);
-            if (!ht.ContainsValue(num))
+            int value = rand.Next(min, max);
+            if (!ht.ContainsValue(value))
             {
-                ht.Add(num, num);
-                arr[count] = num;
-                count++;
+                ht.Add(value, value);
+                arr[filled] = value;
+                filled++;
             }
         }
         return arr;

@@ -37,9 +37,9 @@ public class StartTalkingData : MonoBehaviour
     private bool IsHaveNetWork;
     private bool IsStartTalking;
     /// <summary>
-    /// attackTimer is the Time.time of the next network check, or 0 once that time has passed.
+    /// nextCheckTime is the Time.time of the next network check, or 0 once that time has passed.
     /// </summary>
-    private float attackTimer;
+    private float nextCheckTime;
     /// <summary>
     /// 平台
     /// </summary>
@@ -59,7 +59,7 @@ public class StartTalkingData : MonoBehaviour
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
             //当网络不可用的时候
-            attackTimer = 3f;
+            nextCheckTime = 3f;
             isTimer = true;
         }
         else
@@ -73,17 +73,16 @@ public class StartTalkingData : MonoBehaviour
     private void FixedUpdate()
     {
 
-        // Once the due time passes, attackTimer becomes 0. A check then runs while polling is on,
+        // Once the due time passes, nextCheckTime becomes 0. A check then runs while polling is on,
         // and the next one is scheduled 3 seconds later.
-        float distance = attackTimer - Time.time;
-        if (distance < 0)
+        if (nextCheckTime - Time.time < 0)
         {
-            attackTimer = 0;
+            nextCheckTime = 0;
         }
-        if (attackTimer == 0 && isTimer)
+        if (nextCheckTime == 0 && isTimer)
         {
             HaveNetWork();
-            attackTimer = Time.time + 3f;
+            nextCheckTime = Time.time + 3f;
         }
     }
 
@@ -177,9 +176,9 @@ public class StartTalkingData : MonoBehaviour
         {
             // Missions are named in groups of three. For example, NowMission 7 gives 7/3+1 = 3 and
             // 7%3+1 = 2, which is reported as "关卡3-2".
-            int mission = (int)Mathf.Floor(NowMission / 3) + 1;
-            int gass = (int)Mathf.Ceil((float)(NowMission % 3)) + 1;
-            TDGAMission.OnBegin("关卡" + mission.ToString() + "-" + gass.ToString());
+            int game = NowMission / 3 + 1;
+            int difficulty = NowMission % 3 + 1;
+            TDGAMission.OnBegin("关卡" + game + "-" + difficulty);
         }
     }
 
@@ -191,9 +190,9 @@ public class StartTalkingData : MonoBehaviour
         int NowMission = (int)MissionManager.Instance.m_MissionNow.m_MissionName;
         if (Instance != null)
         {
-            int mission = (int)Mathf.Floor(NowMission / 3) + 1;
-            int gass = (int)Mathf.Ceil((float)(NowMission % 3)) + 1;
-            TDGAMission.OnCompleted("关卡" + mission.ToString() + "-" + gass.ToString());
+            int game = NowMission / 3 + 1;
+            int difficulty = NowMission % 3 + 1;
+            TDGAMission.OnCompleted("关卡" + game + "-" + difficulty);
         }
     }
 
@@ -205,9 +204,9 @@ public class StartTalkingData : MonoBehaviour
         int NowMission = (int)MissionManager.Instance.m_MissionNow.m_MissionName;
         if (Instance != null)
         {
-            int mission = (int)Mathf.Floor(NowMission / 3) + 1;
-            int gass = (int)Mathf.Ceil((float)(NowMission % 3)) + 1;
-            TDGAMission.OnFailed("关卡" + mission.ToString() + "-" + gass.ToString(), "关卡失败");
+            int game = NowMission / 3 + 1;
+            int difficulty = NowMission % 3 + 1;
+            TDGAMission.OnFailed("关卡" + game + "-" + difficulty, "关卡失败");
         }
     }
 

@@ -77,12 +77,12 @@ public class TipManager : MonoBehaviour
         }
 
         m_TipData = tipdata;
-        string TipInfo = FileManager.ReadFile("GameTips");
+        string tipsJson = FileManager.ReadFile("GameTips");
         // A missing or unreadable GameTips file ends here with m_GameTips null, and it is then
         // replaced by an empty list.
         try
         {
-            m_GameTips = JsonUtility.FromJson<Serialization<string>>(TipInfo).ToList();
+            m_GameTips = JsonUtility.FromJson<Serialization<string>>(tipsJson).ToList();
         }
         catch (Exception e)
         {
@@ -136,17 +136,16 @@ public class TipManager : MonoBehaviour
 
         for (int i = 0; i < m_GameTips.Count; i++)
         {
-            string num = m_GameTips[i];
+            string tipId = m_GameTips[i];
             // The text before the first underscore is taken as the mission. "3_2" gives 3, and a
             // non-numeric prefix parses as 0.
-            string[] Str_one = num.Split('_');
-            string str = Str_one[0];
+            string[] parts = tipId.Split('_');
 
-            int miss = 0;
-            int.TryParse(str, out miss);
-            if (miss == mission)
+            int missionId = 0;
+            int.TryParse(parts[0], out missionId);
+            if (missionId == mission)
             {
-                info.Add(num);
+                info.Add(tipId);
             }
         }
         return info;
@@ -178,21 +177,20 @@ public class TipManager : MonoBehaviour
     {
         // A duplicate ID is neither added nor saved. A new ID rewrites the file with the whole
         // list. The method returns true whether or not the write succeeds.
-        bool isAdd = false;
+        bool alreadyAdded = false;
         for (int i = 0; i < m_GameTips.Count; i++)
         {
             if (m_GameTips[i] == ID)
             {
-                isAdd = true;
+                alreadyAdded = true;
                 break;
             }
         }
-        if (isAdd==false)
+        if (alreadyAdded==false)
         {
             m_GameTips.Add(ID);
-            string temp = JsonUtility.ToJson(new Serialization<string>(m_GameTips));
-            string fileName = "GameTips";
-            FileManager.WriteFile(fileName, temp);
+            string json = JsonUtility.ToJson(new Serialization<string>(m_GameTips));
+            FileManager.WriteFile("GameTips", json);
         }
         return true; 
     }
@@ -281,14 +279,12 @@ public class TipsInfo
 
     public int GetMissionId()
     {
-        string id = ID;
         // Parsed the same way as the bought IDs. "12_a" gives 12, and a prefix that is not a
         // number gives 0.
-        string[] id_s = id.Split('_');
-        string mission = id_s[0];
+        string[] parts = ID.Split('_');
 
         int missionId = 0;
-        int.TryParse(mission, out missionId);
+        int.TryParse(parts[0], out missionId);
         return missionId;
     }
 }
