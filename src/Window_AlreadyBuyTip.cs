@@ -60,9 +60,9 @@ public class Window_AlreadyBuyTip : WindowBase
     public override void Init(WindowName Name)
     {
         base.Init(Name);
-        firstBuyPanelYes.text = LanguageManager.Instance.GetText("202");
-        firstBuyPanelNo.text = LanguageManager.Instance.GetText("203");
-        NoBuyPanelYes.text = LanguageManager.Instance.GetText("202");
+        firstBuyPanelYes.SetText(TextID.Yes);
+        firstBuyPanelNo.SetText(TextID.Cancel);
+        NoBuyPanelYes.SetText(TextID.Yes);
         m_firstBuyGetTip.text = LanguageManager.Instance.GetText("213");
         m_firstBuySkip.text = LanguageManager.Instance.GetText("220");
         m_TipPanelSkip.text = LanguageManager.Instance.GetText("220");
@@ -82,8 +82,7 @@ public class Window_AlreadyBuyTip : WindowBase
             BtnShopNextPanel.SetActive(false);
         }
         GameDataManager.GamePause(0, true);
-        int missionNow = (int)MissionManager.Instance.m_MissionNow.m_MissionName + 1;
-        m_MissionId = missionNow;
+        m_MissionId = (int)MissionManager.Instance.m_MissionNow.m_MissionName + 1;
         ShowTyep();
         Window_Result window_result = WindowManager.Instance.GetWindow<Window_Result>(WindowName.Window_Result);
         if (window_result != null && window_result.gameObject.activeInHierarchy)
@@ -235,8 +234,7 @@ public class Window_AlreadyBuyTip : WindowBase
                 for (int i = 0; i < nowMisAreadyBuyTipIDs.Count; i++)
                 {
                     string nowTempTipId = nowMisAreadyBuyTipIDs[i];
-                    bool isChechOk = IsCheckOk(nowTempTipId);
-                    if (!isChechOk)
+                    if (!IsCheckOk(nowTempTipId))
                     {
                         ShowImageById(nowTempTipId);
                         nowTipIDIndex = i;
@@ -335,9 +333,9 @@ public class Window_AlreadyBuyTip : WindowBase
     {
         nowIndex = nowMisAreadyBuyTipIDs.Count - 1;
         ShowImage(nowIndex);
-        Color temp = m_MaskImage.color;
-        temp.a = 100f / 255f;
-        m_MaskImage.color = temp;
+        Color maskColor = m_MaskImage.color;
+        maskColor.a = 100f / 255f;
+        m_MaskImage.color = maskColor;
     }
 
     /// <summary>
@@ -346,7 +344,7 @@ public class Window_AlreadyBuyTip : WindowBase
     /// <param name="ID"></param>
     public void NowUnlockImage(string ID)
     {
-        nowMisAreadyBuyTipIDs.Add(ID.ToString());
+        nowMisAreadyBuyTipIDs.Add(ID);
         ShowImage(nowIndex);
         if (nowMisAreadyBuyTipIDs.Count > 0)
         {
@@ -382,7 +380,7 @@ public class Window_AlreadyBuyTip : WindowBase
     {
         for (int i = 0; i < nowMisAreadyBuyTipIDs.Count; i++)
         {
-            if (nowMisAreadyBuyTipIDs[i].Equals(id.ToString()))
+            if (nowMisAreadyBuyTipIDs[i].Equals(id))
             {
                 ShowImage(i);
                 nowIndex = i;
@@ -479,8 +477,7 @@ public class Window_AlreadyBuyTip : WindowBase
                                 NowUnlockImage(canBuy.ID);
                                 RefreshToalGold();
                                 Debug.Log("看广告成功 " + isSucceed);
-                                int revardType = (int)MissionManager.Instance.m_MissionNow.m_MissionName + 1;
-                                StartTalkingData.TalkingDataWatchAd(revardType);
+                                StartTalkingData.TalkingDataWatchAd((int)MissionManager.Instance.m_MissionNow.m_MissionName + 1);
                                 TipsInfo tempTip = CheckBuy();
                                 if (tempTip != null)
                                 {
@@ -542,12 +539,11 @@ public class Window_AlreadyBuyTip : WindowBase
     private bool IsCheckOk(string id)
     {
         TipsInfo tipInfo = TipManager.Instance.GetTipInfoByID(id);
-        string conditonStr = tipInfo.Condition;
-        string[] strArray = conditonStr.Split(',');
+        string[] conditions = tipInfo.Condition.Split(',');
         bool isOk = true;
-        for (int i = 0; i < strArray.Length; i++)
+        for (int i = 0; i < conditions.Length; i++)
         {
-            if (!GameDataManager.GetOperation(strArray[i]))
+            if (!GameDataManager.GetOperation(conditions[i]))
             {
                 isOk = false;
             }
@@ -564,12 +560,11 @@ public class Window_AlreadyBuyTip : WindowBase
     {
         bool isCanBuy = true;
         TipsInfo tipInfo = TipManager.Instance.GetTipInfoByID(ID);
-        string conditonStr = tipInfo.Condition;
-        string[] strArray = conditonStr.Split(',');
+        string[] conditions = tipInfo.Condition.Split(',');
         bool isBreak = false;
-        for (int i = 0; i < strArray.Length; i++)
+        for (int i = 0; i < conditions.Length; i++)
         {
-            if (!GameDataManager.GetOperation(strArray[i]))
+            if (!GameDataManager.GetOperation(conditions[i]))
             {
                 isBreak = true;
                 break;
@@ -663,15 +658,13 @@ public class Window_AlreadyBuyTip : WindowBase
                     if (isSucceed)
                     {
                         ShowReward();
-                        int revardType2 = (int)MissionManager.Instance.m_MissionNow.m_MissionName + 1;
-                        StartTalkingData.TalkingDataWatchAd(revardType2);
+                        StartTalkingData.TalkingDataWatchAd((int)MissionManager.Instance.m_MissionNow.m_MissionName + 1);
                     }
                 }, false);
             }
             else
             {
-                Window_CW winw_s = WindowManager.Instance.OpenWindow<Window_CW>(WindowName.Window_CW);
-                winw_s.ShowAdNotReady();
+                WindowManager.Instance.OpenWindow<Window_CW>(WindowName.Window_CW).ShowAdNotReady();
             }
         }
     }

@@ -105,9 +105,9 @@ public class Window_Bag : WindowBase
             AdManager.Instance.ShowBannerAd(false);
         //设置面板预设下
         SettingBG.SetActive(false);
-        TipText.text = LanguageManager.Instance.GetText("126");
+        TipText.SetText(TextID.提示);
         m_SettingBGText[0].text = LanguageManager.Instance.GetText("214");
-        m_SettingBGText[1].text = LanguageManager.Instance.GetText("211");
+        m_SettingBGText[1].SetText(TextID.Homepage);
         m_SettingBGText[2].text = LanguageManager.Instance.GetText("215");
         BagButtonOff();
     }
@@ -294,28 +294,28 @@ public class Window_Bag : WindowBase
 
     private void FloatingImage(BagItem Item)
     {
-        Image mImage;
+        Image floatingImage;
         RectTransform FloatingTrans;
         if (m_FloatingPool.Count > 0)
         {
-            mImage = m_FloatingPool.Pop();
-            FloatingTrans = mImage.rectTransform;
-            mImage.enabled = true;
+            floatingImage = m_FloatingPool.Pop();
+            FloatingTrans = floatingImage.rectTransform;
+            floatingImage.enabled = true;
         }
         else
         {
-            mImage = GameObject.Instantiate(m_FloatingPrefab).GetComponent<Image>();
-            FloatingTrans = mImage.GetComponent<RectTransform>();
+            floatingImage = GameObject.Instantiate(m_FloatingPrefab).GetComponent<Image>();
+            FloatingTrans = floatingImage.GetComponent<RectTransform>();
             FloatingTrans.SetParent(transform, false);
         }
 
-        mImage.sprite = Item.m_Info.m_Sprite;
+        floatingImage.sprite = Item.m_Info.m_Sprite;
         FloatingTrans.position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         FloatingTrans.DOMove(Item.m_IconTrans.position, 0.5f, false).OnComplete(() =>
         {
             Item.m_Icon.enabled = Item.m_Trigger.enabled = true;
-            mImage.enabled = false;
-            m_FloatingPool.Push(mImage);
+            floatingImage.enabled = false;
+            m_FloatingPool.Push(floatingImage);
         });
     }
 
@@ -323,10 +323,10 @@ public class Window_Bag : WindowBase
     {
         if (m_ItemPool.Count > 0)
         {
-            BagItem NewItem2 = m_ItemPool.Pop();
-            m_ItemList.Add(NewItem2);
-            NewItem2.GetComponent<RectTransform>().SetAsLastSibling();
-            return NewItem2;
+            BagItem pooledItem = m_ItemPool.Pop();
+            m_ItemList.Add(pooledItem);
+            pooledItem.GetComponent<RectTransform>().SetAsLastSibling();
+            return pooledItem;
         }
 
         BagItem NewItem = GameObject.Instantiate(m_BagItemPrefab).GetComponent<BagItem>();
@@ -554,7 +554,7 @@ public class Window_Bag : WindowBase
         }
         LanguageManager.Instance.GetLanguageInfo();
         m_SettingBGText[0].text = LanguageManager.Instance.GetText("214");
-        m_SettingBGText[1].text = LanguageManager.Instance.GetText("211");
+        m_SettingBGText[1].SetText(TextID.Homepage);
         m_SettingBGText[2].text = LanguageManager.Instance.GetText("215");
         m_SettingBGText[3].text = LanguageManager.Instance.GetText("216");
     }

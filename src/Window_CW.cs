@@ -151,8 +151,7 @@ public class Window_CW : WindowBase
 			{
 				if (isSucc)
 				{
-					Action action = YesSkip;
-					action();
+					YesSkip();
 					Debug.Log("跳过成功");
 				}
 			});
@@ -185,7 +184,7 @@ public class Window_CW : WindowBase
 	public void ShowBuyAllTips()
 	{
 		iapItem = IAPManager.Instance.GetIAPItemByID(m_ID);
-		m_CWContent.text = LanguageManager.Instance.GetText("164".ToString()).Replace("[num]", IAPManager.Instance.GetProdectPrice(m_ID).ToString());
+		m_CWContent.text = LanguageManager.Instance.GetText("164").Replace("[num]", IAPManager.Instance.GetProdectPrice(m_ID).ToString());
 		OpenCWYesNo();
 		m_YesCallback = delegate
 		{
@@ -208,7 +207,7 @@ public class Window_CW : WindowBase
 		{
 			GameDataManager.SaveSetting("BuyAllTips", "1");
 			Window_AlreadyBuyTip window = WindowManager.Instance.GetWindow<Window_AlreadyBuyTip>(WindowName.Window_AlreadyBuyTip);
-			if ((bool)window && window.gameObject.activeInHierarchy)
+			if (window && window.gameObject.activeInHierarchy)
 			{
 				window.Close();
 			}
@@ -230,7 +229,7 @@ public class Window_CW : WindowBase
 	public void SkipMission()
 	{
 		Window_Result window = WindowManager.Instance.GetWindow<Window_Result>(WindowName.Window_Result);
-		if ((bool)window && window.gameObject.activeInHierarchy)
+		if (window && window.gameObject.activeInHierarchy)
 		{
 			AdManager.Instance.HideClueAd();
 		}
@@ -247,14 +246,13 @@ public class Window_CW : WindowBase
 					GameDataManager.GamePause(1, true);
 					Window_Result.Succ(true);
 					Debug.Log("跳过关卡");
-					int missionName = (int)MissionManager.Instance.m_MissionNow.m_MissionName + 1;
-					StartTalkingData.TalkingDataWatchAd(missionName);
+					StartTalkingData.TalkingDataWatchAd((int)MissionManager.Instance.m_MissionNow.m_MissionName + 1);
 				}
 			});
 		};
 		m_CancelCallback = delegate
 		{
-			if ((bool)window && window.gameObject.activeInHierarchy)
+			if (window && window.gameObject.activeInHierarchy)
 			{
 				AdManager.Instance.ShowClueAd();
 			}

@@ -49,10 +49,10 @@ public class Window_Collect : WindowBase
         for (int i = 1; i < m_BtnItem.Length + 1; i++)
         {
             int Index = i;
-            Button m_Button = m_BtnItem[Index - 1].gameObject.GetComponent<Button>();
-            if (m_Button == null)
-                m_Button = m_BtnItem[Index - 1].gameObject.AddComponent<Button>();
-            m_Button.onClick.AddListener(() =>
+            Button mButton = m_BtnItem[Index - 1].gameObject.GetComponent<Button>();
+            if (mButton == null)
+                mButton = m_BtnItem[Index - 1].gameObject.AddComponent<Button>();
+            mButton.onClick.AddListener(() =>
             {
                 Btn_ItemClick(Index);
             });
@@ -104,7 +104,7 @@ public class Window_Collect : WindowBase
 
     public void UnlockCollect()
     {
-        int mTempcount = 0;
+        int mUnlockCount = 0;
         for (int i = 1; i < m_UnlockCollect.Length + 1; i++)
         {
             if (GameDataManager.GetCollectData("Collect" + i, false))
@@ -114,11 +114,11 @@ public class Window_Collect : WindowBase
                 else
                     NewImages[i - 1].InVisiable();
                 m_UnlockCollect[i - 1].gameObject.SetActive(true);
-                mTempcount++;
+                mUnlockCount++;
             }
         }
         AllCollectCount.text = (m_UnlockCollect.Length).ToString();
-        UnLockCollectCount.text = (mTempcount).ToString();
+        UnLockCollectCount.text = (mUnlockCount).ToString();
     }
 
     public void Btn_ItemClick(int index)
@@ -215,58 +215,58 @@ public class Window_Collect : WindowBase
 
     private void SwitchLockPop(int CollectIndex)
     {
-        string mNum1;
-        string mBIAOBIAO;
-        string mNum2;
+        string mCount;
+        string mSlash;
+        string mTotal;
         switch (CollectIndex)
         {
             case 6:
-                mNum1 = " (" + GameDataManager.MouseKnock;
-                mBIAOBIAO = "/";
-                mNum2 = "5)";
+                mCount = " (" + GameDataManager.MouseKnock;
+                mSlash = "/";
+                mTotal = "5)";
                 break;
             case 11:
-                int mTempCount = 0;
+                int mDogCount = 0;
                 if (GameDataManager.GetCollectData("Dog0", false))
-                    mTempCount++;
+                    mDogCount++;
                 if (GameDataManager.GetCollectData("Dog1", false))
-                    mTempCount++;
+                    mDogCount++;
                 if (GameDataManager.GetCollectData("Dog2", false))
-                    mTempCount++;
+                    mDogCount++;
                 if (GameDataManager.GetCollectData("Dog3", false))
-                    mTempCount++;
+                    mDogCount++;
                 if (GameDataManager.GetCollectData("Dog4", false))
-                    mTempCount++;
+                    mDogCount++;
                 if (GameDataManager.GetCollectData("Dog5", false))
-                    mTempCount++;
+                    mDogCount++;
                 if (GameDataManager.GetCollectData("Dog6", false))
-                    mTempCount++;
-                mNum1 = " (" + mTempCount.ToString();
-                mBIAOBIAO = "/";
-                mNum2 = "5)";
+                    mDogCount++;
+                mCount = " (" + mDogCount.ToString();
+                mSlash = "/";
+                mTotal = "5)";
                 break;
             case 15:
-                mNum1 = " (" + GameDataManager.InsectDead;
-                mBIAOBIAO = "/";
-                mNum2 = "5)";
+                mCount = " (" + GameDataManager.InsectDead;
+                mSlash = "/";
+                mTotal = "5)";
                 break;
             case 22:
-                mNum1 = " (" + GameDataManager.Medal;
-                mBIAOBIAO = "/";
-                mNum2 = "12)";
+                mCount = " (" + GameDataManager.Medal;
+                mSlash = "/";
+                mTotal = "12)";
                 break;
             case 23:
-                mNum1 = " (" + GameDataManager.Medal;
-                mBIAOBIAO = "/";
-                mNum2 = "24)";
+                mCount = " (" + GameDataManager.Medal;
+                mSlash = "/";
+                mTotal = "24)";
                 break;
             default:
-                mNum1 = string.Empty;
-                mBIAOBIAO = string.Empty;
-                mNum2 = string.Empty;
+                mCount = string.Empty;
+                mSlash = string.Empty;
+                mTotal = string.Empty;
                 break;
         }
-        TipText.text = LanguageManager.Instance.GetText((2000 + CollectIndex).ToString() + "_3") + mNum1 + mBIAOBIAO + mNum2;
+        TipText.text = LanguageManager.Instance.GetText((2000 + CollectIndex).ToString() + "_3") + mCount + mSlash + mTotal;
         WhichLook = CollectIndex;
         if (GameDataManager.GetSetttingData("LookTipCollect" + CollectIndex, false))
         {

@@ -24,7 +24,7 @@ public class Window_Difficulty : WindowBase
 	{
 		base.Open();
 		Window_Result window = WindowManager.Instance.GetWindow<Window_Result>(WindowName.Window_Result);
-		if ((bool)window && window.gameObject.activeInHierarchy)
+		if (window && window.gameObject.activeInHierarchy)
 		{
 			AdManager.Instance.HideClueAd();
 		}
@@ -37,7 +37,7 @@ public class Window_Difficulty : WindowBase
 	{
 		base.Close();
 		Window_Result window = WindowManager.Instance.GetWindow<Window_Result>(WindowName.Window_Result);
-		if ((bool)window && window.gameObject.activeInHierarchy)
+		if (window && window.gameObject.activeInHierarchy)
 		{
 			AdManager.Instance.ShowClueAd();
 		}
@@ -45,7 +45,7 @@ public class Window_Difficulty : WindowBase
 
 	public void GameDifficulty(int MissionIndex)
 	{
-		GameIndex = (int)Mathf.Floor(MissionIndex / 3);
+		GameIndex = MissionIndex / 3;
 		for (int i = 0; i < 3; i++)
 		{
 			if (GameDataManager.GetSetttingData("MissionUnLock" + (GameIndex * 3 + i)))
@@ -87,7 +87,7 @@ public class Window_Difficulty : WindowBase
 		GameManager.Instance.StartMission((MissionName)(GameIndex * 3));
 		Close();
 		Window_Result window = WindowManager.Instance.GetWindow<Window_Result>(WindowName.Window_Result);
-		if ((bool)window && window.gameObject.activeInHierarchy)
+		if (window && window.gameObject.activeInHierarchy)
 		{
 			window.Close();
 		}
@@ -103,7 +103,7 @@ public class Window_Difficulty : WindowBase
 		GameManager.Instance.StartMission((MissionName)(GameIndex * 3 + 1));
 		Close();
 		Window_Result window = WindowManager.Instance.GetWindow<Window_Result>(WindowName.Window_Result);
-		if ((bool)window && window.gameObject.activeInHierarchy)
+		if (window && window.gameObject.activeInHierarchy)
 		{
 			window.Close();
 		}
@@ -119,7 +119,7 @@ public class Window_Difficulty : WindowBase
 		GameManager.Instance.StartMission((MissionName)(GameIndex * 3 + 2));
 		Close();
 		Window_Result window = WindowManager.Instance.GetWindow<Window_Result>(WindowName.Window_Result);
-		if ((bool)window && window.gameObject.activeInHierarchy)
+		if (window && window.gameObject.activeInHierarchy)
 		{
 			window.Close();
 		}

@@ -30,20 +30,20 @@ public class Window_Pause : WindowBase
 			AdManager.Instance.HideClueAd();
 			AdManager.Instance.ShowBannerAd();
 		}
-		Window_AlreadyBuyTip window = WindowManager.Instance.GetWindow<Window_AlreadyBuyTip>(WindowName.Window_AlreadyBuyTip);
-		if ((bool)window && window.gameObject.activeInHierarchy)
+		Window_AlreadyBuyTip tipWindow = WindowManager.Instance.GetWindow<Window_AlreadyBuyTip>(WindowName.Window_AlreadyBuyTip);
+		if (tipWindow && tipWindow.gameObject.activeInHierarchy)
 		{
-			window.Close();
+			tipWindow.Close();
 		}
-		Window_Bag window2 = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
-		if ((bool)window2 && window2.gameObject.activeInHierarchy)
+		Window_Bag bagWindow = WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag);
+		if (bagWindow && bagWindow.gameObject.activeInHierarchy)
 		{
-			window2.Btn_CloseSetting();
+			bagWindow.Btn_CloseSetting();
 		}
-		Window_Store window3 = WindowManager.Instance.GetWindow<Window_Store>(WindowName.Window_Store);
-		if ((bool)window3 && window3.gameObject.activeInHierarchy)
+		Window_Store storeWindow = WindowManager.Instance.GetWindow<Window_Store>(WindowName.Window_Store);
+		if (storeWindow && storeWindow.gameObject.activeInHierarchy)
 		{
-			Debug.Log("暂停界面商店检测-----" + window3.gameObject.activeInHierarchy);
+			Debug.Log("暂停界面商店检测-----" + storeWindow.gameObject.activeInHierarchy);
 		}
 		else
 		{

@@ -63,7 +63,7 @@ public class Window_Result : WindowBase
 	{
 		base.Open();
 		UIRoot.Instance.m_LoadingBg.raycastTarget = false;
-		m_ButtonText[0].text = LanguageManager.Instance.GetText("211");
+		m_ButtonText[0].SetText(TextID.Homepage);
 		m_ButtonText[1].text = LanguageManager.Instance.GetText("212");
 		m_ButtonText[2].text = LanguageManager.Instance.GetText("214");
 		m_ButtonText[3].text = LanguageManager.Instance.GetText("215");
@@ -82,17 +82,16 @@ public class Window_Result : WindowBase
 
 	public void Success(bool IsSkip = false)
 	{
-		int missionName = (int)MissionManager.Instance.m_MissionNow.m_MissionName + 1;
-		if (missionName > GameDataManager.Mission)
+		int missionNumber = (int)MissionManager.Instance.m_MissionNow.m_MissionName + 1;
+		if (missionNumber > GameDataManager.Mission)
 		{
-			GameDataManager.Mission = missionName;
-			int missionName2 = (int)MissionManager.Instance.m_MissionNow.m_MissionName + 2;
-			StartTalkingData.Instance.SetLevel(missionName2);
+			GameDataManager.Mission = missionNumber;
+			StartTalkingData.Instance.SetLevel((int)MissionManager.Instance.m_MissionNow.m_MissionName + 2);
 		}
-		GameDataManager.SaveSetting("MissionUnLock" + missionName, "1");
-		if (!GameDataManager.GetSetttingData("MissionFinish" + (missionName - 1)) && !IsSkip)
+		GameDataManager.SaveSetting("MissionUnLock" + missionNumber, "1");
+		if (!GameDataManager.GetSetttingData("MissionFinish" + (missionNumber - 1)) && !IsSkip)
 		{
-			GameDataManager.SaveSetting("MissionFinish" + (missionName - 1), "1");
+			GameDataManager.SaveSetting("MissionFinish" + (missionNumber - 1), "1");
 			GameDataManager.Medal++;
 		}
 		if (GameDataManager.Medal >= 12)

@@ -22,7 +22,7 @@ public class Window_Setting : WindowBase
 	{
 		base.Init(Name);
 		m_LanguageText.text = LanguageManager.Instance.GetText("100");
-		m_SoundText.text = LanguageManager.Instance.GetText("120");
+		m_SoundText.SetText(TextID.Sound);
 		m_SoundTweener = ShortcutExtensions46.DOAnchorPosX(m_SoundBtnTrans, 41f, 0.25f).OnRewind(delegate
 		{
 			m_SoundTrigger.raycastTarget = true;
@@ -79,6 +79,6 @@ public class Window_Setting : WindowBase
 		}
 		LanguageManager.Instance.GetLanguageInfo();
 		m_LanguageText.text = LanguageManager.Instance.GetText("100");
-		m_SoundText.text = LanguageManager.Instance.GetText("120");
+		m_SoundText.SetText(TextID.Sound);
 	}
 }

@@ -140,7 +140,7 @@ public class Window_Start : WindowBase
 
         GameDataManager.SaveSetting("MissionUnLock" + Missionindex, "1");
 
-        int GameIndex = (int)Mathf.Floor(Missionindex / 3);
+        int GameIndex = Missionindex / 3;
         GameDataManager.SaveSetting("HasUnLockGame" + GameIndex, "1");
         UnLock[GameIndex].raycastTarget = true;
         UnLock[GameIndex].GetComponent<Button>().interactable = true;

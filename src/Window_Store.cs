@@ -41,7 +41,7 @@ public class Window_Store : WindowBase
     }
     private void UpdateOneTime()
     {
-        if (GameDataManager.AdCount >= 20)
+        if (GameDataManager.AdCount >= AppConst.AdMaxCount)
         {
             if (m_WaitTime > 0)
             {
@@ -95,7 +95,7 @@ public class Window_Store : WindowBase
         {
             BuyBargainObject.SetActive(false);
         }
-        if (GameDataManager.AdCount >= 20)
+        if (GameDataManager.AdCount >= AppConst.AdMaxCount)
         {
             if (PlayerPrefs.HasKey("AdCellTime"))
             {
@@ -160,9 +160,9 @@ public class Window_Store : WindowBase
     public void Btn_WatchAd()
     {
         SoundManager.Instance.PlayEffect(SoundName.effect_button);
-        if (GameDataManager.AdCount >= 20)
+        if (GameDataManager.AdCount >= AppConst.AdMaxCount)
         {
-            m_AdCeiling.text = LanguageManager.Instance.GetText("107");
+            m_AdCeiling.SetText(TextID.NoVideo);
             WaitPop.SetActive(true);
         }
         else
