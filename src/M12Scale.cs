@@ -8,10 +8,10 @@ using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
 public class M12Scale : MonoBehaviour
 {
-    private float distance;
+    private float deltaDist;
     private float lastDist;
     private float curDist;
-    int t;
+    int pinchStarted;
     private void Update()
     {
         if (Input.touchCount > 1)
@@ -21,19 +21,19 @@ public class M12Scale : MonoBehaviour
                 Touch touch0 = Input.GetTouch(0);
                 Touch touch1 = Input.GetTouch(1);
                 curDist = Vector2.Distance(touch0.position, touch1.position);
-                if (t == 0)
+                if (pinchStarted == 0)
                 {
                     lastDist = curDist;
-                    t = 1;
+                    pinchStarted = 1;
                 }
-                distance = curDist - lastDist;
-                gameObject.transform.localScale += Vector3.one * distance * Time.deltaTime;
+                deltaDist = curDist - lastDist;
+                gameObject.transform.localScale += Vector3.one * deltaDist * Time.deltaTime;
                 lastDist = curDist;
             }
         }
         if (Input.touchCount == 0)
         {
-            t = 0;
+            pinchStarted = 0;
         }
     }
 }

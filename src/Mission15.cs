@@ -347,7 +347,7 @@ public class Mission15 : MissionBase
                 }
             }
 
-            if ((bool)GameDataManager.GetCollectData("ZombieFront", false) && (bool)GameDataManager.GetCollectData("ZombieBehind", false))
+            if (GameDataManager.GetCollectData("ZombieFront", false) && GameDataManager.GetCollectData("ZombieBehind", false))
             {
                 AddCollect(10);
             }
@@ -409,7 +409,7 @@ public class Mission15 : MissionBase
                 }
             }
 
-            if ((bool)GameDataManager.GetCollectData("ZombieFront", false) && (bool)GameDataManager.GetCollectData("ZombieBehind", false))
+            if (GameDataManager.GetCollectData("ZombieFront", false) && GameDataManager.GetCollectData("ZombieBehind", false))
             {
                 AddCollect(10);
             }

@@ -31,7 +31,7 @@ public class Mission16 : MissionBase
 
 
     int[] m_Random = { 0, 1, 2, 3, 4, 5, 6, 7 };
-    int[] m_Random2 = { 0, 1, 2, 3, 4, 5, 6, 7 };
+    int[] m_ItemRandom = { 0, 1, 2, 3, 4, 5, 6, 7 };
     int SuccNumber = 0;
 
     float waitTime = 0.7f;
@@ -39,10 +39,10 @@ public class Mission16 : MissionBase
     {
         m_Random = m_Random.RandomSort();
         MomNeed[0].sprite = ItemSprite[m_Random[0]];
-        m_Random2 = m_Random.RandomSort();
+        m_ItemRandom = m_Random.RandomSort();
         for (int i = 0; i < Items.Length; i++)
         {
-            Items[i].sprite = ItemSprite[m_Random2[i]];
+            Items[i].sprite = ItemSprite[m_ItemRandom[i]];
         }
 
 

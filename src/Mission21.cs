@@ -33,7 +33,7 @@ public class Mission21 : MissionBase
     private float SuccTime = 0f;
     System.Random rm = new System.Random();
     private int LeftOrRight;
-    private int nValue;
+    private int MouseIndex;
     private float StandTime = 10f;
     public override void CompleteTween()
     {
@@ -141,40 +141,40 @@ public class Mission21 : MissionBase
     {
         if (HasGoTime <= 1f)
         {
-            nValue = rm.Next(0, 3);
+            MouseIndex = rm.Next(0, 3);
         }
         else if (HasGoTime <= 2.5f)
         {
-            nValue = rm.Next(1, 3);
+            MouseIndex = rm.Next(1, 3);
         }
         else if (HasGoTime <= 4f)
         {
-            nValue = rm.Next(2, 3);
+            MouseIndex = rm.Next(2, 3);
         }
         LeftOrRight = rm.Next(0, 2);
         if (LeftOrRight == 0)
         {
-            Vector2 Begin = new Vector2(MouseLeft[nValue].rectTransform.anchoredPosition.x, MouseLeft[nValue].rectTransform.anchoredPosition.y);
-            MouseLeft[nValue].Visiable();
-            MouseLeft[nValue].rectTransform.DOJumpAnchorPos(new Vector2(MouseLeft[nValue].rectTransform.anchoredPosition.x, MouseLeft[nValue].rectTransform.anchoredPosition.y + 10), 10f, 3, 1f).OnComplete(() =>
+            Vector2 Begin = new Vector2(MouseLeft[MouseIndex].rectTransform.anchoredPosition.x, MouseLeft[MouseIndex].rectTransform.anchoredPosition.y);
+            MouseLeft[MouseIndex].Visiable();
+            MouseLeft[MouseIndex].rectTransform.DOJumpAnchorPos(new Vector2(MouseLeft[MouseIndex].rectTransform.anchoredPosition.x, MouseLeft[MouseIndex].rectTransform.anchoredPosition.y + 10), 10f, 3, 1f).OnComplete(() =>
             {
-                MouseLeft[nValue].rectTransform.DOAnchorPos(new Vector2(390, MouseLeft[nValue].rectTransform.anchoredPosition.y), 1f).OnComplete(() =>
+                MouseLeft[MouseIndex].rectTransform.DOAnchorPos(new Vector2(390, MouseLeft[MouseIndex].rectTransform.anchoredPosition.y), 1f).OnComplete(() =>
                 {
-                    MouseLeft[nValue].InVisiable();
-                    MouseLeft[nValue].rectTransform.anchoredPosition = Begin;
+                    MouseLeft[MouseIndex].InVisiable();
+                    MouseLeft[MouseIndex].rectTransform.anchoredPosition = Begin;
                 });
             });
         }
         else
         {
-            Vector2 Begin = new Vector2(MouseRight[nValue].rectTransform.anchoredPosition.x, MouseRight[nValue].rectTransform.anchoredPosition.y);
-            MouseRight[nValue].Visiable();
-            MouseRight[nValue].rectTransform.DOJumpAnchorPos(new Vector2(MouseRight[nValue].rectTransform.anchoredPosition.x, MouseRight[nValue].rectTransform.anchoredPosition.y + 10), 10f, 3, 1f).OnComplete(() =>
+            Vector2 Begin = new Vector2(MouseRight[MouseIndex].rectTransform.anchoredPosition.x, MouseRight[MouseIndex].rectTransform.anchoredPosition.y);
+            MouseRight[MouseIndex].Visiable();
+            MouseRight[MouseIndex].rectTransform.DOJumpAnchorPos(new Vector2(MouseRight[MouseIndex].rectTransform.anchoredPosition.x, MouseRight[MouseIndex].rectTransform.anchoredPosition.y + 10), 10f, 3, 1f).OnComplete(() =>
             {
-                MouseRight[nValue].rectTransform.DOAnchorPos(new Vector2(-390, MouseRight[nValue].rectTransform.anchoredPosition.y), 1f).OnComplete(() =>
+                MouseRight[MouseIndex].rectTransform.DOAnchorPos(new Vector2(-390, MouseRight[MouseIndex].rectTransform.anchoredPosition.y), 1f).OnComplete(() =>
                 {
-                    MouseRight[nValue].InVisiable();
-                    MouseRight[nValue].rectTransform.anchoredPosition = Begin;
+                    MouseRight[MouseIndex].InVisiable();
+                    MouseRight[MouseIndex].rectTransform.anchoredPosition = Begin;
                 });
             });
         }

@@ -90,13 +90,13 @@ public class Mission22 : MissionBase
         IsRun = false;
         StopCoroutine("AnimStart");
     }
-    int x = 0;
+    int StepIndex = 0;
     private void Begin()
     {
         if (WhichPerson == 0)
         {
             AnimImage = Mom;
-            switch (m_Random[x])
+            switch (m_Random[StepIndex])
             {
                 case 0:
                     AnimSprites = MomUp;
@@ -111,12 +111,12 @@ public class Mission22 : MissionBase
                     AnimSprites = MomRight;
                     break;
             }
-            x++;
+            StepIndex++;
         }
         else
         {
             AnimImage = Man;
-            switch (m_Click[x])
+            switch (m_Click[StepIndex])
             {
                 case 0:
                     AnimSprites = ManUp;
@@ -131,7 +131,7 @@ public class Mission22 : MissionBase
                     AnimSprites = ManRight;
                     break;
             }
-            x++;
+            StepIndex++;
         }
     }
     private void End()
@@ -140,7 +140,7 @@ public class Mission22 : MissionBase
         {
             Mom.sprite = MomStand;
             IsRun = false;
-            x = 0;
+            StepIndex = 0;
             waitTime = 3f;
             WhichPerson = 1;
         }
@@ -160,8 +160,7 @@ public class Mission22 : MissionBase
     }
     IEnumerator AnimStart()
     {
-        int count = m_RepeatTime;
-        for (int i = 0; i < count; i++)
+        for (int i = 0; i < m_RepeatTime; i++)
         {
             Begin();
             for (int j = 0; j < AnimSprites.Length; j++)

@@ -42,7 +42,7 @@ public class Mission23:MissionBase
 
     int ClickNumber = 0;
     int SuccNumber = 0;
-    int x;
+    int StepIndex;
     void Start()
     {
         Light.DOFade(0, 0.5f).SetLoops(-1, LoopType.Yoyo);
@@ -109,7 +109,7 @@ public class Mission23:MissionBase
         if (WhichPerson == 0)
         {
             AnimImage = Mom;
-            switch (m_Random[x])
+            switch (m_Random[StepIndex])
             {
                 case 0:
                     {
@@ -132,12 +132,12 @@ public class Mission23:MissionBase
                         break;
                     }
             }
-            x++;
+            StepIndex++;
         }
         else
         {
             AnimImage = Man;
-            switch (m_Click[x])
+            switch (m_Click[StepIndex])
             {
                 case 0:
                     {
@@ -160,7 +160,7 @@ public class Mission23:MissionBase
                         break;
                     }
             }
-            x++;
+            StepIndex++;
         }
     }
     void End()
@@ -169,7 +169,7 @@ public class Mission23:MissionBase
         {
             Mom.sprite = MomStand;
             IsRun = false;
-            x = 0;
+            StepIndex = 0;
 
             WhichPerson = 1;
             waitTime = 3;
@@ -200,7 +200,7 @@ public class Mission23:MissionBase
                 }
                 else
                 {
-                    x = 0;
+                    StepIndex = 0;
                     WhichPerson = 0;
                     ClickNumber = 0;
                     for (int i = 0; i < m_Random.Length; i++)

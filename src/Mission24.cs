@@ -45,7 +45,7 @@ public class Mission24:MissionBase
 
     int ClickNumber = 0;
     int SuccNumber = 0;
-    int x;
+    int StepIndex;
     void Start()
     {
         Light.DOFade(0, 0.5f).SetLoops(-1, LoopType.Yoyo);
@@ -182,7 +182,7 @@ public class Mission24:MissionBase
         if (WhichPerson == 0)
         {
             AnimImage = Mom;
-            switch (m_Random[x])
+            switch (m_Random[StepIndex])
             {
                 case 0:
                     {
@@ -205,12 +205,12 @@ public class Mission24:MissionBase
                         break;
                     }
             }
-            x++;
+            StepIndex++;
         }
         else
         {
             AnimImage = Man;
-            switch (m_Click[x])
+            switch (m_Click[StepIndex])
             {
                 case 0:
                     {
@@ -233,7 +233,7 @@ public class Mission24:MissionBase
                         break;
                     }
             }
-            x++;
+            StepIndex++;
         }
     }
     void End()
@@ -242,7 +242,7 @@ public class Mission24:MissionBase
         {
             Mom.sprite = MomStand;
             IsRun = false;
-            x = 0;
+            StepIndex = 0;
 
             WhichPerson = 1;
             waitTime = 3;
@@ -288,7 +288,7 @@ public class Mission24:MissionBase
                 }
                 else
                 {
-                    x = 0;
+                    StepIndex = 0;
                     WhichPerson = 0;
                     ClickNumber = 0;
                     for (int i = 0; i < m_Random.Length; i++)

@@ -117,7 +117,7 @@ public class Mission5 : MissionBase
     /// Cleared once a release leaves the paper below -1550; after that, shaking no longer sends the
     /// mosquito away.
     /// </summary>
-    bool IsRun = true;
+    bool CanShake = true;
 
     public override void CompleteTween()
     {
@@ -131,7 +131,7 @@ public class Mission5 : MissionBase
     private void Update()
     {
         //出现蚊子
-        if (GameDataManager.GetOperation("InsectVisable") && !GameDataManager.GetOperation("InsectFly") && IsRun)
+        if (GameDataManager.GetOperation("InsectVisable") && !GameDataManager.GetOperation("InsectFly") && CanShake)
         {
             Acceleration();
             // Only a rise counts: a reading going from -0.5 to 0.4 gives 0.9 and triggers, while a
@@ -196,7 +196,7 @@ public class Mission5 : MissionBase
 
         if (DragPaper.rectTransform.anchoredPosition.y < -1550)
         {
-            IsRun = false;
+            CanShake = false;
         }
 
         yield return new WaitForSeconds(1f);

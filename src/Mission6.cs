@@ -112,7 +112,7 @@ public class Mission6 : MissionBase
     private float currentAccY;
     private float dAccY;
 
-    bool IsRun = true;
+    bool CanShake = true;
     /// <summary>
     /// True while a flight is in progress, so shakes during a flight do nothing.
     /// </summary>
@@ -132,7 +132,7 @@ public class Mission6 : MissionBase
     private void Update()
     {
         //出现蚊子 拖纸的时候不能击死
-        if (GameDataManager.GetOperation("InsectVisable") && !GameDataManager.GetOperation("InsectDead") && IsRun)
+        if (GameDataManager.GetOperation("InsectVisable") && !GameDataManager.GetOperation("InsectDead") && CanShake)
         {
             Acceleration();
             // dAccY is the rise in acceleration y since the last frame; for example, from -0.3 to
@@ -241,7 +241,7 @@ public class Mission6 : MissionBase
         // fly.
         if (DragPaper.rectTransform.anchoredPosition.y < -1550)
         {
-            IsRun = false;
+            CanShake = false;
         }
 
         yield return new WaitForSeconds(1f);

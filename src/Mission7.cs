@@ -56,14 +56,14 @@ public class Mission7 : MissionBase
     private float m_WaitTime = 1f;
     bool IsIn;
     int ColiderDog;
-    int nValue;
+    int FoundDog;
     private void Start()
     {
         Countdown.text = LanguageManager.Instance.GetText("222");//倒计时
         //随机底部狗 显示 7只类型狗
-        nValue = UnityEngine.Random.Range(0, 7);
+        FoundDog = UnityEngine.Random.Range(0, 7);
         //随机到狗妈妈首先显示 其它狗
-        if (nValue == 6)
+        if (FoundDog == 6)
         {
             // Type 6 is shown as one of sprites 6, 7 or 8, but it is still matched and saved as
             // type 6.
@@ -71,18 +71,18 @@ public class Mission7 : MissionBase
         }
         else
         {
-            FoundImage.sprite = DogSprites[nValue];
+            FoundImage.sprite = DogSprites[FoundDog];
         }
         //找到底部显示狗对应下标
 
         m_Random = RandomNumber.getRandoms(7, 0, 7);
 
         // Reads m_Random[i] for every DogImages slot, so m_Random needs at least that many
-        // entries. TrueNumber ends as the last slot whose type equals nValue, and stays 0 if none
+        // entries. TrueNumber ends as the last slot whose type equals FoundDog, and stays 0 if none
         // does.
         for (int i = 0; i < DogImages.Length; i++)
         {
-            if (m_Random[i] == nValue)
+            if (m_Random[i] == FoundDog)
             {
                 TrueNumber = i;
             }
@@ -243,8 +243,8 @@ public class Mission7 : MissionBase
         CircleImage.sprite = CircleSprites[1];
 
         //记录找到的狗
-        GameDataManager.SaveCollect("Dog" + nValue, "1");
-        Debug.Log("   找到狗     " + nValue);
+        GameDataManager.SaveCollect("Dog" + FoundDog, "1");
+        Debug.Log("   找到狗     " + FoundDog);
         if (GameDataManager.GetCollectData("Dog0", false)
           && GameDataManager.GetCollectData("Dog1", false)
           && GameDataManager.GetCollectData("Dog2", false)

@@ -18,22 +18,22 @@ public class Mission8 : MissionBase {
     void Start() {
         Countdown.text = LanguageManager.Instance.GetText("222");
 
-        int num = Random.Range(0, 7);
-        Debug.Log("初始随机出来的是哪只狗的图片      " + num);
+        int foundDog = Random.Range(0, 7);
+        Debug.Log("初始随机出来的是哪只狗的图片      " + foundDog);
         //首先把图片设为正常的
-        if (num == 6)
+        if (foundDog == 6)
         {
             FoundImage.sprite = DogSprites[Random.Range(6, 9)];
         }
         else
         {
-            FoundImage.sprite = DogSprites[num];
+            FoundImage.sprite = DogSprites[foundDog];
         }
 
         m_Random = RandomNumber.getRandoms(7,0, 7);
         for (int i = 0; i < DogImages.Length; i++)
         {
-            if (m_Random[i] == num)
+            if (m_Random[i] == foundDog)
             {
                 TrueNumber = i;
                 Debug.Log("   正确值   " + i);

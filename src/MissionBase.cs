@@ -55,7 +55,7 @@ public class MissionBase : MonoBehaviour
     private RectTransform TipAnim;
     private Text TipUpText;
     private Text TipDownText;
-    GameObject prefab;
+    GameObject TipCard;
     GameObject MissionMask;
     RectTransform MaskRect;
     Vector2 BeginPos = new Vector2(550, 0);
@@ -82,9 +82,9 @@ public class MissionBase : MonoBehaviour
         MaskRect.SetParent(gameObject.GetComponent<RectTransform>());
         MaskRect.localScale = new Vector2(1, 1);
 
-        prefab = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, "TipCard");
-        prefab = GameObject.Instantiate(prefab);
-        TipAnim = prefab.GetComponent<RectTransform>();
+        TipCard = AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.prefabs, "TipCard");
+        TipCard = GameObject.Instantiate(TipCard);
+        TipAnim = TipCard.GetComponent<RectTransform>();
         TipAnim.SetParent(gameObject.GetComponent<RectTransform>());
         TipAnim.anchoredPosition = BeginPos;
         TipAnim.localScale = new Vector2(1, 1);
@@ -135,7 +135,7 @@ public class MissionBase : MonoBehaviour
                         bag.BagButtonOn();
                     }
                     Destroy(MissionMask);
-                    Destroy(prefab);
+                    Destroy(TipCard);
                     CompleteTween();
                 }
             );
@@ -150,11 +150,11 @@ public class MissionBase : MonoBehaviour
     /// <summary>
     /// 任务成功
     /// </summary>
-    public void Success(float Time = 0)
+    public void Success(float delay = 0)
     {
         UIRoot.Instance.m_LoadingBg.raycastTarget = true;
 
-        CoroutineManager.Instance.DelayStart(Time, () =>
+        CoroutineManager.Instance.DelayStart(delay, () =>
         {
             Window_Result.Succ(false);
         });
@@ -162,10 +162,10 @@ public class MissionBase : MonoBehaviour
     /// <summary>
     /// 任务失败
     /// </summary>
-    public void Failed(float Time = 0)
+    public void Failed(float delay = 0)
     {
         UIRoot.Instance.m_LoadingBg.raycastTarget = true;
-        CoroutineManager.Instance.DelayStart(Time, () =>
+        CoroutineManager.Instance.DelayStart(delay, () =>
         {
             Window_Result.Fail();
         });
