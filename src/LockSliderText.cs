@@ -16,7 +16,7 @@ public class LockSliderText : LockBase
     public override void Btn_TriggerClick(int index)
     {
         m_MyKey[index] = ++m_MyKey[index] % m_MaxKey;
-        var p = m_ContentTrans[index].DOAnchorPosY(m_ItemSpace * m_MyKey[index], 0.1f);
+        var tween = m_ContentTrans[index].DOAnchorPosY(m_ItemSpace * m_MyKey[index], 0.1f);
         for (int i = 0; i < m_Key.Length; i++)
         {
             if (m_MyKey[i] != m_Key[i])
@@ -24,7 +24,7 @@ public class LockSliderText : LockBase
                 return;
             }
         }
-        p.OnComplete(() =>
+        tween.OnComplete(() =>
             {
                 LockOpen();
             }

@@ -39,21 +39,21 @@ public class LockSwapSprite : LockBase
             }
             else
             {
-                int num = m_MyKey[m_SlectIndex];
+                int swapKey = m_MyKey[m_SlectIndex];
                 m_MyKey[m_SlectIndex] = m_MyKey[index];
-                m_MyKey[index] = num;
+                m_MyKey[index] = swapKey;
                 m_Triggers[m_SlectIndex].sprite = m_Sprites[m_MyKey[m_SlectIndex]];
                 m_Triggers[index].sprite = m_Sprites[m_MyKey[index]];
                 m_Triggers[m_SlectIndex].color = Color.white;
                 m_SlectIndex = -1;
-                string p = string.Empty;
+                string keyText = string.Empty;
                 for (int j = 0; j < m_MyKey.Length; j++)
                 {
-                    p += m_MyKey[j];
+                    keyText += m_MyKey[j];
                 }
                 for (int i = 0; i < m_Key.Length; i++)
                 {
-                    if (p.Equals(m_Key[i]))
+                    if (keyText.Equals(m_Key[i]))
                     {
                         LockOpen();
                         return;

@@ -55,7 +55,7 @@ public class UIDETB : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     protected bool m_isEnter;
     protected int m_radius;
     protected int m_halfRadius;
-    protected int m_sqrtRadius;
+    protected int m_sqrRadius;
     protected Vector2 m_Ratio;
     protected Vector2 m_texSizeHlaf;
     protected bool m_isInitedTex = false;
@@ -118,7 +118,7 @@ public class UIDETB : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     {
         m_radius = m_BrushScale / 2;
         m_halfRadius = m_radius / 2;
-        m_sqrtRadius = m_radius * m_radius;
+        m_sqrRadius = m_radius * m_radius;
 
         m_trans = transform as RectTransform;
         m_canvas = UIRoot.Instance.GetComponent<Canvas>();
@@ -223,7 +223,7 @@ public class UIDETB : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 
             for (int j = -m_radius; j <= m_radius; j++)
             {
-                if ((i * i + j * j) > m_sqrtRadius)
+                if ((i * i + j * j) > m_sqrRadius)
                 {
                     continue;
                 }
